@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+namespace Com.LuisPedroFonseca.ProCamera2D
+{
+    /// <summary>
+    /// Serializable lets Unity store it in inspector fields. As a struct, assignment copies every
+    /// field.
+    /// </summary>
+    [Serializable]
+    public struct ShakePreset
+    {
+        public string Name;
+        public Vector3 Strength;
+        public float Duration;
+        public int Vibrato;
+        public float Randomness;
+        public float Smoothness;
+        public float InitialAngle;
+        public Vector3 Rotation;
+        public bool IgnoreTimeScale;
+    }
+}

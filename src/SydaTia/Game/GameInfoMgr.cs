@@ -1,0 +1,18 @@
+using UnityEngine;
+using Ixberex;
+using DG.Tweening;
+
+namespace SydaTia.Game
+{
+	public class GameInfoMgr : DataClassHandler<GameInfo>
+	{
+		static public DataDirtyRecorder dataDirtyRecorder = new DataDirtyRecorder();
+
+		public GameInfoMgr()
+		{
+            // Load runs before auto-save is enabled, so the first save starts from loaded data.
+            Load();
+			EnableAutoSave();
+		}
+	}
+}
