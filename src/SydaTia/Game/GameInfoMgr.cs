@@ -6,7 +6,7 @@ namespace SydaTia.Game
 {
 	public class GameInfoMgr : DataClassHandler<GameInfo>
 	{
-		static public DataDirtyRecorder dataDirtyRecorder = new DataDirtyRecorder();
+		static public DataDirtyRecorder dataDirtyRecorder = PlayerInfoMgr.dataDirtyRecorder;
 
 		public GameInfoMgr()
 		{

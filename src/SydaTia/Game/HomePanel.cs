@@ -103,6 +103,7 @@ namespace SydaTia.Game
             m_BonusButton.onClick.AddListener(OnClickBonusButton);
 			m_SwitchButton.onClick.AddListener(OnClickSwitchButton);
 			m_TurntableButton.onClick.AddListener(OnClickTurnTableButton);
+			m_BigBoomButton.onClick.AddListener(OnClickBigBoomButton);
 			m_TaskButton.onClick.AddListener(()=> {
 				TMonoSingleton<UIMgr>.S.OpenPanel(UIID.TaskPanel);
 			});

@@ -6,6 +6,9 @@ namespace SydaTia.Game
 {
 	public class TaskInfo : IDataClass
 	{
+		public const int ACTIVED = 0;
+		public const int UNACTIVED = 1;
+		public const int FINISH = 2;
 		/// <summary>
 		/// Held as a string and parsed by GetCoinsValue, so it must always be a valid long.
 		/// </summary>

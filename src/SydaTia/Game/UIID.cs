@@ -99,6 +99,8 @@ namespace SydaTia.Game
 
         TaskPanel,
 
-        PrivacyPanel
+        PrivacyPanel,
+
+        BetterLuckNextTimesPanel
     }
 }

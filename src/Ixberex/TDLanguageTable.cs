@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// 多语言表 language.txt：Key、Value 两列。
+    /// </summary>
+    public static class TDLanguageTable
+    {
+        static private readonly TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "language");
+
+        public static TDTableMetaData metaData
+        {
+            get
+            {
+                return m_MetaData;
+            }
+        }
+
+        static private readonly Dictionary<string, string> m_DataCache = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Clears the store and refills it from fileData. On a repeated key the first row wins.
+        /// </summary>
+        public static void Parse(byte[] fileData)
+        {
+            m_DataCache.Clear();
+            DataStreamReader dataR = new DataStreamReader(fileData);
+
+            //第一行为字段名称
+            int rowCount = dataR.GetRowCount();
+            Dictionary<string, int> headToCase = new Dictionary<string, int>(2);
+            headToCase.Add("Key", 0);
+            headToCase.Add("Value", 1);
+            int[] filedIndex = dataR.GetFieldIndex(headToCase);
+
+            for (int rowCursor = 0; rowCursor < rowCount; rowCursor++)
+            {
+                string key = null;
+                string value = string.Empty;
+                int filedCursor;
+                while ((filedCursor = dataR.MoreFieldOnRow()) != -1)
+                {
+                    switch (filedIndex[filedCursor])
+                    {
+                        case 0:
+                            key = dataR.ReadString();
+                            break;
+                        case 1:
+                            value = dataR.ReadString();
+                            break;
+                        default:
+                            break;
+                    }
+                }
+
+                if (!string.IsNullOrEmpty(key) && !m_DataCache.ContainsKey(key))
+                {
+                    m_DataCache.Add(key, value);
+                }
+            }
+            Log.i(String.Format("Parse Success {0}", "TDLanguage"));
+        }
+
+        /// <summary>
+        /// A missing key is logged and returned as the text itself.
+        /// </summary>
+        public static string Get(string key)
+        {
+            string value;
+            if (key != null && m_DataCache.TryGetValue(key, out value))
+            {
+                return value;
+            }
+            Log.w(String.Format("Can't find key {0} in TDLanguage", key));
+            return key;
+        }
+
+        public static string GetFormat(string key, params object[] args)
+        {
+            return string.Format(Get(key), args);
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+
+using Ixberex;
+
+namespace SydaTia.Game
+{
+    public static class TDItemCommonTable
+    {
+        private static void CompleteRowAdd(TDItemCommon tdData)
+        {
+        }
+
+        static private readonly TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "item_common");
+
+        public static TDTableMetaData metaData
+        {
+            get
+            {
+                return m_MetaData;
+            }
+        }
+
+        static private readonly Dictionary<int, TDItemCommon> m_DataCache = new Dictionary<int, TDItemCommon>();
+
+        static private readonly List<TDItemCommon> m_DataList = new List<TDItemCommon>();
+
+        /// <summary>
+        /// Clears both stores and refills them from fileData.
+        /// </summary>
+        public static void Parse(byte[] fileData)
+        {
+            m_DataCache.Clear();
+            m_DataList.Clear();
+            DataStreamReader dataR = new DataStreamReader(fileData);
+
+            //第一行为字段名称
+            int rowCount = dataR.GetRowCount();
+            int[] filedIndex = dataR.GetFieldIndex(TDItemCommon.GetFieldHeadIndex());
+
+            for (int rowCursor = 0; rowCursor < rowCount; rowCursor++)
+            {
+                TDItemCommon tdData = new TDItemCommon();
+                tdData.ReadRow(dataR, filedIndex);
+                OnAddRow(tdData);
+                tdData.Reset();
+                CompleteRowAdd(tdData);
+            }
+            Log.i(String.Format("Parse Success {0}", "TDItemCommon"));
+        }
+
+        /// <summary>
+        /// On a repeated id the first row wins, and later ones are logged and dropped.
+        /// </summary>
+        static private void OnAddRow(TDItemCommon memberInstance)
+        {
+            int key = memberInstance.id;
+            if (m_DataCache.ContainsKey(key))
+            {
+                Log.e(String.Format("Invaild,  TDItemCommonTable Id already exists {0}", key));
+                return;
+            }
+
+            m_DataCache.Add(key, memberInstance);
+            m_DataList.Add(memberInstance);
+        }
+
+        /// <summary>
+        /// Logs a warning and returns null for an unknown id.
+        /// </summary>
+        public static TDItemCommon GetData(int key)
+        {
+            if (!m_DataCache.ContainsKey(key))
+            {
+                Log.w(String.Format("Can't find key {0} in TDItemCommon", key));
+                return null;
+            }
+
+            return m_DataCache[key];
+        }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in for the ad SDK's rewarded-video display, which is not rebuilt: Show answers at once,
+// as a watched and rewarded ad when the "Reward0" ad is ready and as a failed one otherwise.
+using System;
+
+namespace Ixberex
+{
+    public class AdDisplayer
+    {
+        private string m_PlacementID;
+        private Action<bool, bool, bool, string> m_OnAdShowResultCallback;
+
+        public static AdDisplayer Builder()
+        {
+            return new AdDisplayer();
+        }
+
+        public AdDisplayer SetPlacementID(string placementID)
+        {
+            m_PlacementID = placementID;
+            return this;
+        }
+
+        /// <summary>
+        /// Arguments: isShowSuccess, isRewardSuccess, isClickAd, rewardID (the tag given to Show).
+        /// </summary>
+        public AdDisplayer SetOnAdShowResultCallback(Action<bool, bool, bool, string> callback)
+        {
+            m_OnAdShowResultCallback = callback;
+            return this;
+        }
+
+        /// <summary>
+        /// No ad is loaded here, so forcing changes nothing.
+        /// </summary>
+        public AdDisplayer SetForceShow(bool forceShow)
+        {
+            return this;
+        }
+
+        public void Show(string tag)
+        {
+            bool isReady = TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady;
+            Log.i(string.Format("AdDisplayer: show {0} ({1}), {2}", m_PlacementID, tag, isReady ? "rewarded" : "not ready"));
+            if (m_OnAdShowResultCallback != null)
+            {
+                m_OnAdShowResultCallback(isReady, isReady, false, tag);
+            }
+        }
+    }
+}
