@@ -253,6 +253,7 @@ namespace Ixberex
                 return null;
             }
 
+            Log.i("UIMgr: open " + name);
             GameObject go = new GameObject(name);
             go.transform.SetParent(uiRoot.rootCanvas.transform);
             // The Canvas comes first, so the panel finds it from its own Awake on.
