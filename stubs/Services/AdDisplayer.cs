@@ -1,4 +1,4 @@
-// Stand-in for the ad SDK's rewarded-video display, which is not rebuilt: Show answers at once,
+// Stand-in for the ad SDK's rewarded-video display, which is not rebuilt: Show answers on the next frame,
 // as a watched and rewarded ad when the "Reward0" ad is ready and as a failed one otherwise.
 using System;
 
@@ -37,13 +37,19 @@ namespace Ixberex
             return this;
         }
 
+        /// <summary>
+        /// The result comes on the next frame, as the SDK's comes after the ad closes, so the caller
+        /// finishes its click first (SkillHandler levels the skill up before DoublePriceHandler reads
+        /// the level).
+        /// </summary>
         public void Show(string tag)
         {
             bool isReady = TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady;
             Log.i(string.Format("AdDisplayer: show {0} ({1}), {2}", m_PlacementID, tag, isReady ? "rewarded" : "not ready"));
-            if (m_OnAdShowResultCallback != null)
+            Action<bool, bool, bool, string> callback = m_OnAdShowResultCallback;
+            if (callback != null)
             {
-                m_OnAdShowResultCallback(isReady, isReady, false, tag);
+                TMonoSingleton<Timer>.S.Post2Really(count => callback(isReady, isReady, false, tag), 0);
             }
         }
     }

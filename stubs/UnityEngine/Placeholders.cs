@@ -39,6 +39,12 @@ namespace UnityEngine
             "ScratchPanel/m_ImgGuideBouns",
         };
 
+        /// <summary>Field placeholders that sit in a blank container of that name (the code shows and hides their parent).</summary>
+        private static readonly Dictionary<string, string> s_Containers = new Dictionary<string, string>
+        {
+            { "FlopStartPopPanel/m_TxtCountDownTime", "CountDown" },
+        };
+
         /// <summary>Fields whose component goes on the placeholder of another field of the same component.</summary>
         private static readonly Dictionary<string, string> s_SharedObjects = new Dictionary<string, string>
         {
@@ -59,6 +65,8 @@ namespace UnityEngine
         {
             { "SydaTia.Game.GamingBottomBtn", new[] { "UnityEngine.UI.Image", "UnityEngine.UI.Button" } },
             { "SydaTia.Game.BombItem", new[] { "UnityEngine.BoxCollider", "UnityEngine.Rigidbody" } },
+            // ItemAdBig wires the Button on its own root (RectTrsSelf.GetComponent<Button>()).
+            { "SydaTia.Game.ItemAdBig", new[] { "UnityEngine.UI.Button" } },
         };
 
         /// <summary>Child paths added under a component's object when it is added, each with its component (or none).</summary>
@@ -316,7 +324,8 @@ namespace UnityEngine
         /// </summary>
         private static object NewChild(Component owner, FieldInfo field, string name, Type type, List<FieldInfo> fields)
         {
-            GameObject go = new GameObject(name, false, owner.transform);
+            string container = field != null ? Lookup(s_Containers, owner, field.Name) : null;
+            GameObject go = new GameObject(name, false, container != null ? MakePath(owner.transform, container) : owner.transform);
             object value = type == typeof(GameObject) ? (object)go : go.AddComponent(type);
             if (field != null)
             {

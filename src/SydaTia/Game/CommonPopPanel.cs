@@ -69,8 +69,11 @@ namespace SydaTia.Game
                     CloseSelfPanel();
                     break;
                 case PopType.CommonTip:
-                    m_CallBack();
+                    // Closed first: the callback may open a panel that opens this popup again
+                    // (ScratchPanel's first-play tips).
+                    CommonTipPop.CallBack callBack = m_CallBack;
                     CloseSelfPanel();
+                    callBack();
                     break;
                 default:
                     CloseSelfPanel();
