@@ -19,7 +19,7 @@ namespace Ixberex
 
         public void DoPurchase(TDPurchase data)
         {
-            Log.i(string.Format("PurchaseMgr: purchase {0} not paid (no store)", data.serviceKey));
+            Log.i(string.Format("PurchaseMgr: purchase {0} not paid (no store)", data.key));
         }
     }
 }

@@ -45,6 +45,12 @@ namespace UnityEngine
             { "FlopStartPopPanel/m_TxtCountDownTime", "CountDown" },
         };
 
+        /// <summary>Field placeholders that the prefab keeps hidden until the code shows them.</summary>
+        private static readonly HashSet<string> s_Hidden = new HashSet<string>
+        {
+            "HomePanel/m_BonusButton",
+        };
+
         /// <summary>Fields whose component goes on the placeholder of another field of the same component.</summary>
         private static readonly Dictionary<string, string> s_SharedObjects = new Dictionary<string, string>
         {
@@ -252,7 +258,7 @@ namespace UnityEngine
                     List<FieldInfo> declared = new List<FieldInfo>();
                     foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (!field.IsInitOnly && !field.IsNotSerialized && (field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
+                        if (!field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false) && (field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
                         {
                             declared.Add(field);
                         }
@@ -363,7 +369,7 @@ namespace UnityEngine
             }
             int depth = s_Depth;
             s_Depth = 0;
-            go.SetActive(true);
+            go.SetActive(field == null || !s_Hidden.Contains(owner.gameObject.name + "/" + field.Name));
             s_Depth = depth;
             return value;
         }

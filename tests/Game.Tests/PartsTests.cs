@@ -185,7 +185,7 @@ namespace Game.Tests
                 Assert.Equal(gold + price, game.info.GetGoldCount());
                 Assert.Equal(stars + 1, scene.GetComponentsInChildren<Star>().Length);
 
-                // A broken stone takes no more hits; the star goes after its second.
+                // A broken stone takes no more hits; the star goes after a second.
                 tooth.SendMessage("OnCollisionEnter2D", new Collision2D(body));
                 stone.ApplyDamage(1);
                 Assert.Equal(gold + price, game.info.GetGoldCount());

@@ -95,6 +95,10 @@ namespace SydaTia.Game
                 m_GearInfoList[i].Init();
             }
 
+            // The income boosters bought stay in the star price. Set before the items start, so a
+            // DoublePrice boost that its handler resumes puts its own value (level + boosters).
+            TSingleton<SimulationValueControl>.S.starPrice.SetMultipleValue(1 + m_IncomeMultier);
+
             m_InfoHelper = new UpgradeInfoHelper(BELONG_KEY, m_UpgradeInfoList);
             if (m_InfoHelper.InitAsTable())
             {
@@ -246,10 +250,15 @@ namespace SydaTia.Game
             return m_LeaveTimeTrick;
         }
 
+        /// <summary>
+        /// HomePanel sets it when the app pauses, after the pause has saved: it is saved at once, or
+        /// a kill in the background would leave the previous leave time.
+        /// </summary>
         public void SetLeaveTimeTrick(long time)
         {
             m_LeaveTimeTrick = time;
             SetDataDirty();
+            DataClassHandler<GameInfo>.Save();
         }
     }
 }
