@@ -21,45 +21,12 @@ namespace Ixberex
         static private readonly Dictionary<string, string> m_DataCache = new Dictionary<string, string>();
 
         /// <summary>
-        /// Clears the store and refills it from fileData. On a repeated key the first row wins.
+        /// Clears the store and refills it from fileData.
         /// </summary>
         public static void Parse(byte[] fileData)
         {
             m_DataCache.Clear();
-            DataStreamReader dataR = new DataStreamReader(fileData);
-
-            //第一行为字段名称
-            int rowCount = dataR.GetRowCount();
-            Dictionary<string, int> headToCase = new Dictionary<string, int>(2);
-            headToCase.Add("Key", 0);
-            headToCase.Add("Value", 1);
-            int[] filedIndex = dataR.GetFieldIndex(headToCase);
-
-            for (int rowCursor = 0; rowCursor < rowCount; rowCursor++)
-            {
-                string key = null;
-                string value = string.Empty;
-                int filedCursor;
-                while ((filedCursor = dataR.MoreFieldOnRow()) != -1)
-                {
-                    switch (filedIndex[filedCursor])
-                    {
-                        case 0:
-                            key = dataR.ReadString();
-                            break;
-                        case 1:
-                            value = dataR.ReadString();
-                            break;
-                        default:
-                            break;
-                    }
-                }
-
-                if (!string.IsNullOrEmpty(key) && !m_DataCache.ContainsKey(key))
-                {
-                    m_DataCache.Add(key, value);
-                }
-            }
+            TDKeyValueTable.Parse(fileData, m_DataCache);
             Log.i(String.Format("Parse Success {0}", "TDLanguage"));
         }
 
