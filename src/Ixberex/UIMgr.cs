@@ -70,7 +70,8 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// Opens the panel, or moves the open one, below every other panel.
+        /// Opens the panel, or moves the open one, just under the top panel (the waiting panel its
+        /// caller leaves showing while it loads) and above every other panel.
         /// </summary>
         public void OpenBottomPanel<T>(T uiID, params object[] args) where T : IConvertible
         {
@@ -200,7 +201,7 @@ namespace Ixberex
                 }
                 if (mode == OpenMode.Bottom)
                 {
-                    m_PanelList.Insert(0, panel);
+                    m_PanelList.Insert(Math.Max(0, m_PanelList.Count - 1), panel);
                 }
                 else
                 {
@@ -212,7 +213,7 @@ namespace Ixberex
                 m_PanelList.Remove(panel);
                 if (mode == OpenMode.Bottom)
                 {
-                    m_PanelList.Insert(0, panel);
+                    m_PanelList.Insert(Math.Max(0, m_PanelList.Count - 1), panel);
                 }
                 else
                 {

@@ -23,13 +23,21 @@ namespace Game.Tests
             {
                 game.Click("SigninPanel/m_BtnGuest");
                 Assert.NotNull(game.Panel(UIID.WaittingPanel));
-                game.Run(2);
+                game.Run(1.3f);
+                AssertGamingPanelInFront(game);
+                game.Run(0.7f);
                 Assert.NotNull(game.Panel(UIID.GamingPanel));
                 Assert.Null(game.Panel(UIID.LogoPanel));
                 Assert.Null(game.Panel(UIID.SigninPanel));
                 Assert.Null(game.Panel(UIID.WaittingPanel));
                 game.Run(3);
                 Assert.Equal("0", game.Text("BottomInfoPanel/m_TxtTokens"));
+
+                // The Facebook login's result leads there the same way.
+                game.Restart();
+                TSingleton<EventSystem>.S.Send(SDKEventID.OnFBLoginEvent, true);
+                game.Run(1.3f);
+                AssertGamingPanelInFront(game);
             }
         }
 
@@ -351,6 +359,17 @@ namespace Game.Tests
         }
 
         // ---- helpers ----
+
+        /// <summary>
+        /// GamingPanel sorts over the home screen and the tutorial, under the waiting panel.
+        /// </summary>
+        private static void AssertGamingPanelInFront(GameFixture game)
+        {
+            int gaming = game.Panel(UIID.GamingPanel).GetComponent<Canvas>().sortingOrder;
+            Assert.True(gaming > game.Panel(UIID.HomePanel).GetComponent<Canvas>().sortingOrder);
+            Assert.True(gaming > game.Panel(UIID.FakeHomePanel).GetComponent<Canvas>().sortingOrder);
+            Assert.True(gaming < game.Panel(UIID.WaittingPanel).GetComponent<Canvas>().sortingOrder);
+        }
 
         /// <summary>
         /// Guest login, then the wait until GamingPanel has its list and bottom bar.
