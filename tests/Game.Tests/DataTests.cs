@@ -215,7 +215,7 @@ namespace Game.Tests
                 long gold = info.GetGoldCount();
                 diamonds = info.GetDiamondCount();
                 upgrades.CompleteTask();
-                Assert.Equal(gold + upgrades.GetTaskReward(), info.GetGoldCount());
+                Assert.Equal(gold + upgrades.GetCoinsValue(), info.GetGoldCount());
                 Assert.Equal(diamonds, info.GetDiamondCount());
 
                 // An achievement moves on to its next goal and reopens.

@@ -351,8 +351,9 @@ namespace Game.Tests
                 TaskItem upgrades = Task(game, "m_DailyListView", "Upgrade");
                 Assert.Equal("12/10", Child<Text>(upgrades, "m_TaskProcessLabel").text);
                 Assert.Equal("3/3", Child<Text>(Task(game, "m_DailyListView", "Watch"), "m_TaskProcessLabel").text);
+                Assert.Equal("1.5K", Child<Text>(upgrades, "m_TaskRewrdCount").text);
                 Click(game, Child<Button>(upgrades, "m_CompleteButton"));
-                Assert.Equal(gold + 5, game.info.GetGoldCount());
+                Assert.Equal(gold + 1500, game.info.GetGoldCount());
                 game.Run(0.1f);
                 Click(game, Child<Button>(Task(game, "m_DailyListView", "Watch"), "m_CompleteButton"));
                 Assert.Equal(5, game.info.GetDiamondCount());

@@ -320,6 +320,9 @@ namespace Game.Tests
                 Assert.Equal(100, game.data.m_StatementList.Last().token);
                 game.Run(2);
                 Assert.Equal("* 100", game.Text("CommonPopPanel/m_TxtTitle"));
+                Assert.Equal("$ 0.3", game.Text("CommonPopPanel/m_TxtDesc"));
+                Assert.Equal(0.3f, game.data.m_Cashs);
+                Assert.Equal(1, game.data.m_RecordDate.m_CatchToday);
                 game.Click("CommonPopPanel/m_BtnOk");
                 Assert.Null(game.Panel(UIID.CatchGoldPanel));
             }

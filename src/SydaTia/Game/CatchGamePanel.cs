@@ -224,6 +224,10 @@ namespace SydaTia.Game
                 {
                     cashRate = asdt.GetCatchCashByCount(DataClassHandler<GameData>.data.m_RecordDate.m_CatchToday);
                 }
+                if (cashRate > 0)
+                    PlayerInfoMgr.AddCash(cashRate);
+                DataClassHandler<GameData>.data.m_RecordDate.m_CatchToday++;
+                DataClassHandler<GameData>.data.m_RecordDate.SetDataDirty();
                 UIMgr.S.OpenPanel(UIID.CommonPopPanel, this, PopType.Reward, earnTokens, cashRate, null, true);
             }, 1.7f);
         }

@@ -48,7 +48,7 @@ namespace SydaTia.Game
 			// Reward type "0" pays gold; any other value pays diamonds.
 			if (task.rewardType == "0")
 			{
-				(DataClassHandler<GameInfo>.data).AddGoldCount(GetTaskReward());
+				(DataClassHandler<GameInfo>.data).AddGoldCount(GetCoinsValue());
 			}
 			else
 			{
