@@ -137,13 +137,19 @@ namespace Game.Tests
                 Assert.Null(game.Panel(UIID.GiftPanel));
                 Assert.Equal(3f, TSingleton<SimulationValueControl>.S.starPrice.value);
 
-                game.Run(30 * 60);
+                // The next offer comes 210 s after the close; X closes it.
+                game.Run(209);
+                Assert.Null(game.Panel(UIID.GiftPanel));
+                game.Run(2);
+                game.Click("GiftPanel/m_CloseButton");
+                Assert.Null(game.Panel(UIID.GiftPanel));
+                game.Run(30 * 60 - 200);
                 Assert.Equal(1f, TSingleton<SimulationValueControl>.S.starPrice.value);
             }
         }
 
         [Fact]
-        public void GiftOfferWithoutAdOrDiamondsGivesNothingAndComesBackAfterItsTime()
+        public void GiftOfferWithoutAdGivesNothingAndDiamondsBuyTheBoost()
         {
             using (var game = new GameFixture())
             {
@@ -157,12 +163,16 @@ namespace Game.Tests
                 game.info.AddDiamondCount(12);
                 game.Click("GiftPanel/m_DiamondUseButton");
                 Assert.Equal(2, game.info.GetDiamondCount());
+                Assert.Null(game.Panel(UIID.GiftPanel));
+                Assert.Equal(3f, TSingleton<SimulationValueControl>.S.starPrice.value);
 
+                // An offer left to time out is used too: the next comes 210 s later.
+                game.Run(211);
                 game.Run(10);
                 Assert.Null(game.Panel(UIID.GiftPanel));
-                game.Run(200);
+                game.Run(208);
                 Assert.Null(game.Panel(UIID.GiftPanel));
-                game.Run(11);
+                game.Run(2);
                 Assert.NotNull(game.Panel(UIID.GiftPanel));
             }
         }

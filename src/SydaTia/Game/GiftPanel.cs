@@ -24,6 +24,7 @@ namespace SydaTia.Game
 
         protected override void OnUIInit()
         {
+            m_CloseButton.onClick.AddListener(CloseSelfPanel);
             m_UseButton.onClick.AddListener(OnUseButtonClick);
             m_DiamondUseButton.onClick.AddListener(OnDiamondUseButtonClick);
 
@@ -40,16 +41,19 @@ namespace SydaTia.Game
                 TMonoSingleton<Timer>.S.Cancel(m_CancledId);
                 m_CancledId = -1;
             }
-
+            // However the panel closes, the offer is used and the next one waits.
+            TSingleton<GiftMgr>.S.GiftUsed();
         }
 
         void OnDiamondUseButtonClick() {
             TMonoSingleton<AudioMgr>.S.PlaySound("button", false, null, -1);
-            // Takes 10 diamonds only when at least 10 are held, otherwise shows a message. The
-            // panel stays open either way.
+            // Takes 10 diamonds for the same boost as the video when at least 10 are held,
+            // otherwise shows a message and stays open.
             if (DataClassHandler<GameInfo>.data.GetDiamondCount() >= 10)
             {
                 DataClassHandler<GameInfo>.data.AddDiamondCount(-10);
+                TSingleton<GiftMgr>.S.AddIncomeMultier(30);
+                CloseSelfPanel();
             }
             else {
                 TSingleton<FloatMessage>.S.ShowMsg("钻石数量不足，观看广告可获得钻石");
@@ -84,10 +88,9 @@ namespace SydaTia.Game
         {
         }
         void AutoClosePanel(int idx) {
-            // Tick 10 ends the offer: it is marked used and closed. Earlier ticks show the seconds
-            // left, e.g. tick 3 shows 7.
+            // Tick 10 ends the offer: it is closed, which marks it used. Earlier ticks show the
+            // seconds left, e.g. tick 3 shows 7.
             if (idx >= 10) {
-                TSingleton<GiftMgr>.S.GiftUsed();
                 CloseSelfPanel();
             }else {
                 m_Timelabel.text = (10 - idx).ToString();
