@@ -89,6 +89,10 @@ namespace Game.Tests
                 Assert.Null(game.Panel(UIID.DiamondBoxPanel));
                 Assert.Equal("5", game.Text("HomePanel/m_DiamondLabel"));
                 Assert.Equal("0", game.Text("HomePanel/m_DiamondCount"));
+
+                // One pack timer still runs: packs stop at 3.
+                game.Run(400);
+                Assert.Equal(3, game.info.GetDiamondPack().Count);
             }
         }
 

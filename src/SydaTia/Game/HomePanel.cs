@@ -402,8 +402,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Adds up all held packs into diamonds, clears them, then restarts pack scheduling. The
-        /// flight animation is only cosmetic.
+        /// Adds up all held packs into diamonds, clears them, then restarts pack scheduling if it
+        /// had stopped at 3. The flight animation is only cosmetic.
         /// </summary>
         public void ShowDiamondPackPar()
         {
@@ -411,13 +411,14 @@ namespace SydaTia.Game
             m_DiamondPlay.transform.localPosition = new Vector3(0,-500,-99);
             m_DiamondPlay.Play(m_DiamondRect,3.3f);
             var temp = 0;
+            var wasFull = DataClassHandler<GameInfo>.data.GetDiamondPack().Count >= 3;
             for (var i = 0; i < DataClassHandler<GameInfo>.data.GetDiamondPack().Count; i++)
             {
                 temp = temp + DataClassHandler<GameInfo>.data.GetDiamondPack()[i];
             }
             DataClassHandler<GameInfo>.data.AddDiamondCount(temp);
             DataClassHandler<GameInfo>.data.CollectDiamondPack();
-            if (DataClassHandler<GameInfo>.data.GetDiamondPack().Count< 3)
+            if (wasFull)
             {
                 TMonoSingleton<Timer>.S.Post2Scale(DoShowDiamondPack, RandomHelper.Range(45, 65));
             }
