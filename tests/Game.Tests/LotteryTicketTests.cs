@@ -389,7 +389,16 @@ namespace Game.Tests
                 string before = label.text;
                 FrameDriver.Run(3600f, 1f);
                 Assert.NotEqual(before, label.text);
-                FrameDriver.Run(UtilTools.GetItemRefreshSurplusSecond() + 2, 1f);
+
+                // A tab change takes the item back from the pool; only its new countdown runs.
+                game.Click("GamingPanel/Lotto/m_BtnBg");
+                game.Run(0.5f);
+                game.Click("GamingPanel/Scratch/m_BtnBg");
+                game.Run(0.5f);
+                label = CenterContentMgr.S.transform.Find("m_RectTrsContent/ItemAdShowCD/m_TxtCountDown").GetComponent<Text>();
+                FrameDriver.Run(UtilTools.GetItemRefreshSurplusSecond() - 10, 1f);
+                Assert.NotEqual("New cards are ready!", label.text);
+                FrameDriver.Run(12, 1f);
                 Assert.Equal("New cards are ready!", label.text);
                 Assert.Equal(36, label.fontSize);
             }

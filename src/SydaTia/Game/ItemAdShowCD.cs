@@ -50,6 +50,8 @@ namespace SydaTia.Game
             SetLottoCountDown(m_CountDownSum.ToString());
             m_TxtCountDown.fontSize = 80;
 
+            // A pooled item may still run the countdown of its last use.
+            ClearTimer();
             m_TimerCountDown = TMonoSingleton<Timer>.S.Post2Scale(CallBackTime, 1, m_CountDownSum);
         }
 
