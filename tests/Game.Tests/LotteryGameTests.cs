@@ -160,6 +160,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TargetSymbolsLandOnTheDrawnSlotsAndPulseThere()
+        {
+            using (var game = new GameFixture())
+            {
+                Login(game);
+                ClickItem(0);
+                game.Click("CommonPopPanel/m_BtnOk");
+                List<int> targets = null;
+                for (int i = 0; i < 30 && (targets == null || targets.All(slot => slot < 2)); i++)
+                {
+                    if (targets != null)
+                    {
+                        game.Click("ScratchPanel/m_BtnBack");
+                        game.Run(1);
+                        ClickItem(0);
+                    }
+                    targets = Enumerable.Range(0, 6).Where(slot => game.Get<Image>("ScratchPanel/m_ImgRewards" + slot).sprite.name.EndsWith("_L")).ToList();
+                }
+                // Not only the first slots: the drawn positions.
+                Assert.Contains(targets, slot => slot >= 2);
+
+                Scratch(game, "ScratchPanel/m_ScratchCardMain", 0.65f);
+                game.Run(0.1f);
+                List<int> pulsed = Enumerable.Range(0, 6).Where(slot => game.Find("ScratchPanel/m_ImgRewards" + slot).localScale.x > 1.001f).ToList();
+                Assert.Equal(targets, pulsed);
+            }
+        }
+
+        [Fact]
         public void AfterTheDaysCashBonusesTheBonusIsTokensAndACardCountsOnce()
         {
             using (var game = new GameFixture())

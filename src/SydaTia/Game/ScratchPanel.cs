@@ -377,8 +377,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Fills every slot with a random non-target symbol, then overwrites the first m_RewardNum
-        /// slots with the target symbol.
+        /// Fills every slot with a random non-target symbol, then overwrites m_RewardNum slots at
+        /// random positions (posIndexs) with the target symbol.
         /// </summary>
         private void RandomRewardImgs()
         {
@@ -393,21 +393,20 @@ namespace SydaTia.Game
             posIndexs = UtilTools.GetRandomArray(m_RewardNum, 0, 6);
             for (int j = 0; j < posIndexs.Length; j++)
             {
-                m_ImgRewards[j].sprite = FindSprite(string.Format("scratch_item_{0}_L", m_Data.img_Taget), false);
-                m_ImgRewards[j].SetNativeSize();
+                m_ImgRewards[posIndexs[j]].sprite = FindSprite(string.Format("scratch_item_{0}_L", m_Data.img_Taget), false);
+                m_ImgRewards[posIndexs[j]].SetNativeSize();
             }
         }
 
         // 点亮指定赢取的图标
         private void HighlightRewardImage()
         {
-            // Pulses the first posIndexs.Length slots, which are the ones RandomRewardImgs gave
-            // the target symbol.
+            // Pulses the posIndexs slots, the ones RandomRewardImgs gave the target symbol.
             for (int i = 0; i < posIndexs.Length; i++)
             {
                 DOTween.Sequence()
-                    .Append(m_ImgRewards[i].transform.DOScale(Vector3.one * 1.1f, 0.2f))
-                    .Append(m_ImgRewards[i].transform.DOScale(Vector3.one, 0.2f));
+                    .Append(m_ImgRewards[posIndexs[i]].transform.DOScale(Vector3.one * 1.1f, 0.2f))
+                    .Append(m_ImgRewards[posIndexs[i]].transform.DOScale(Vector3.one, 0.2f));
             }
         }
 
