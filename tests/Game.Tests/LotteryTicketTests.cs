@@ -326,6 +326,27 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// After a gain, each gain text goes back to its own place (taken when the bar opens).
+        /// </summary>
+        [Fact]
+        public void GainTextsReturnToTheirOwnPlaces()
+        {
+            using (var game = new GameFixture())
+            {
+                Login(game);
+                game.Run(3f);
+                game.Find("BottomInfoPanel/m_TxtAddTokens").localPosition = new Vector3(-100, 40, 0);
+                game.Find("BottomInfoPanel/m_TxtAddCashs").localPosition = new Vector3(100, 40, 0);
+                UIMgr.S.OpenPanel(UIID.BottomInfoPanel);
+                PlayerInfoMgr.AddCash(0.5f);
+                PlayerInfoMgr.AddTokens(10);
+                game.Run(0.5f);
+                Assert.Equal(new Vector3(100, 40, 0), game.Find("BottomInfoPanel/m_TxtAddCashs").localPosition);
+                Assert.Equal(new Vector3(-100, 40, 0), game.Find("BottomInfoPanel/m_TxtAddTokens").localPosition);
+            }
+        }
+
         // ---- 24. Ad item ----
 
         [Fact]

@@ -65,7 +65,7 @@ namespace SydaTia.Game
             // Start positions are saved on each open so every gain animation can reset its text
             // afterwards.
             m_PosTxtToken = m_TxtAddTokens.transform.localPosition;
-            m_PosTxtCash = m_TxtAddTokens.transform.localPosition;
+            m_PosTxtCash = m_TxtAddCashs.transform.localPosition;
 
             UpdateUI();
 
@@ -117,7 +117,7 @@ namespace SydaTia.Game
             m_TxtAddCashs.transform.DOLocalMoveY(0, 0.3f).OnComplete(() =>
             {
                 m_TxtAddCashs.gameObject.SetActive(false);
-                m_TxtAddCashs.transform.localPosition = m_PosTxtToken;
+                m_TxtAddCashs.transform.localPosition = m_PosTxtCash;
                 m_TxtCashs.text = DataClassHandler<GameData>.data.GetCashs().ToString();
             });
         }
