@@ -445,6 +445,8 @@ namespace Game.Tests
                 game.Run(2);
                 long earned = long.Parse(game.Text("BackPanel/m_GetCountLabel").TrimStart('$'));
                 Assert.InRange(earned, 120, 122);
+                Assert.Equal("Extra money: " + earned, game.Text("BackPanel/m_MoreCountLabel"));
+                Assert.Equal("ui-button-1", game.Get<Image>("BackPanel/m_StateImage").sprite.name);
                 game.Click("BackPanel/m_NomalGet");
                 Assert.Equal(earned, game.info.GetGoldCount());
                 game.Run(10);
@@ -475,6 +477,7 @@ namespace Game.Tests
                 game.Run(5);
                 Assert.Null(game.Panel(UIID.BackPanel));
                 game.Run(2);
+                Assert.Equal("ui-button-2", game.Get<Image>("BackPanel/m_StateImage").sprite.name);
                 game.Click("BackPanel/m_DoubleGet");
                 Assert.NotNull(game.Panel(UIID.BackPanel));
                 Assert.Equal(0, game.info.GetGoldCount());

@@ -73,6 +73,7 @@ namespace SydaTia.Game
 			m_PriceHandler = DataClassHandler<GameInfo>.data.GetHandlerByKey("StarPrice") as IntUpgradeHandler;
 
 			m_BackGetcount = CalculateEarnGold(time);
+			UpdateUI();
 
 			ShowGoldLabelAnim();
 		}
