@@ -175,6 +175,7 @@ namespace Game.Tests
 
                 game.Click("BuyTicketPanel/m_BtnBuyTicket");
                 Assert.Equal(1500, game.data.m_Tokens);
+                Assert.Equal(4, game.data.m_GameCommonDate.m_PlayerTicket50Sum);
                 Assert.Equal("-4,000", game.Text("BottomInfoPanel/m_TxtAddTokens"));
                 game.Run(0.5f);
                 Assert.Equal("1,500", game.Text("BottomInfoPanel/m_TxtTokens"));
@@ -182,6 +183,7 @@ namespace Game.Tests
 
                 game.Click("BuyTicketPanel/m_BtnBuyTicket");
                 Assert.Equal(500, game.data.m_Tokens);
+                Assert.Equal(5, game.data.m_GameCommonDate.m_PlayerTicket50Sum);
                 Assert.Equal("0 TICEKT", game.Text("BuyTicketPanel/m_TxtTicketNum"));
                 game.Click("BuyTicketPanel/m_BtnBuyTicket");
                 game.Click("BuyTicketPanel/m_BtnAddTicket");

@@ -77,6 +77,16 @@ namespace SydaTia.Game
                 TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
                 // 执行兑换服务
                 PlayerInfoMgr.AddTokens(-m_BuyTicketRatio* m_BuyTicketNum);
+                // The tickets go to the pool of the item's style, as GetTicketPanel enters them.
+                GameCommonDate commonDate = DataClassHandler<GameData>.data.m_GameCommonDate;
+                if (m_CurItemShowStyle == ItemShowStyle.ItemTicketOne)
+                {
+                    commonDate.SetPlayerTicket50Sum(System.Math.Max(0, commonDate.m_PlayerTicket50Sum) + m_BuyTicketNum);
+                }
+                else
+                {
+                    commonDate.SetPlayerTicket100Sum(System.Math.Max(0, commonDate.m_PlayerTicket100Sum) + m_BuyTicketNum);
+                }
                 // After the purchase the count goes back to 1, or to 0 if the remaining tokens no
                 // longer cover one ticket, so the buttons reflect the new balance.
                 OnInitTicketNum();

@@ -91,7 +91,7 @@ namespace SydaTia.Game
                         temSum = temSum < 0 ? 0 : temSum;
                         playerTicketSum = temSum + enterTicket;
                         // The ticket-one style adds to the 50 pool and every other style adds to
-                        // the 100 pool. This is the only place the totals are saved.
+                        // the 100 pool. Only here and BuyTicketPanel's purchase save the totals.
                         DataClassHandler<GameData>.data.m_GameCommonDate.SetPlayerTicket50Sum(playerTicketSum);
                         
                     }
