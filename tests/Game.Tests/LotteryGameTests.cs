@@ -320,6 +320,42 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// A restart deals a new round that can be played (the reveal's hack prizes are gone);
+        /// the ended round still pays what was flipped.
+        /// </summary>
+        [Fact]
+        public void RestartDealsAPlayableRoundAndTheEndedRoundStillPays()
+        {
+            using (var game = new GameFixture())
+            {
+                Login(game);
+                game.data.m_Tokens = 2000;
+                OpenFlopStart(game);
+                game.Click("FlopStartPopPanel/m_BtnToken");
+                List<FlopCardPrefeb> cards = Cards(game);
+                for (int i = 0; i < 3; i++)
+                {
+                    Flip(game, cards[i]);
+                }
+                int tokens;
+                float cash;
+                Sum(cards.Take(3), out tokens, out cash);
+                System.Func<FlopCardPrefeb, string> face = c => c.transform.Find("m_TxtReward").GetComponent<Text>().text;
+                string[] dealt = { "* 100", "* 200", "* 500", "$ 0.1", "$ 0.5" };
+                FlopCardPrefeb hack = cards.FirstOrDefault(c => !dealt.Contains(face(c))) ?? cards[3];
+
+                game.Click("FlopGamePanel/m_BtnRestart");
+                Assert.Equal("3", game.Text("FlopGamePanel/m_TxtFree"));
+                Flip(game, hack);
+                Assert.True(hack.HasShow);
+                Assert.Contains(face(hack), dealt);
+                game.Run(2.1f);
+                Assert.Equal(tokens, game.data.m_Tokens);
+                Assert.Equal(cash, game.data.m_Cashs, 3);
+            }
+        }
+
         // ---- 20. Catch game ----
 
         [Fact]

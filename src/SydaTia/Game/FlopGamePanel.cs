@@ -224,29 +224,32 @@ namespace SydaTia.Game
                 }
             }
 
-            // The payout waits 2 s so the reveal animation can play. Totals are zeroed afterwards
-            // so a later call cannot pay them twice.
+            // The payout waits 2 s so the reveal animation can play. The totals are taken and
+            // zeroed now, so a later call cannot pay them twice and a close or restart meanwhile
+            // cannot lose them.
+            int token = m_Token;
+            float cash = m_Cash;
+            m_Token = 0;
+            m_Cash = 0;
             TMonoSingleton<Timer>.S.Post2Really((d) =>
             {
-                PlayerInfoMgr.AddTokens(m_Token);
-                PlayerInfoMgr.AddCash(m_Cash);
-                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CommonPopPanel, this, PopType.Reward, m_Token, m_Cash, null, true);
-
-                m_Token = 0;
-                m_Cash = 0;
+                PlayerInfoMgr.AddTokens(token);
+                PlayerInfoMgr.AddCash(cash);
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CommonPopPanel, this, PopType.Reward, token, cash, null, true);
             }, 2);
         }
 
         /// <summary>
-        /// Returns all counters to the start-of-round values. m_CanFlop stays false until the next
-        /// OnOpen sets it.
+        /// Returns all counters to the start-of-round values and deals the cards anew, so the
+        /// restarted round can be played.
         /// </summary>
         private void OnClickRestart()
         {
             m_FlopNum = 0;
-            m_CanFlop = false;
+            m_CanFlop = true;
             m_HasPopAD = false;
             m_HasShowHack = false;
+            hasshowAll = false;
 
             m_FreeCount = 3;
             m_Cash = 0;
@@ -257,6 +260,7 @@ namespace SydaTia.Game
             {
                 card.Reset();
             }
+            SyncCardPos();
         }
         /// <summary>
         /// Type 0 adds cash as-is. Any other type is treated as tokens, scaled by the token rate
