@@ -214,11 +214,11 @@ namespace SydaTia.Game
                     if (percent > 0 && !isAdd)
                     {
                         isAdd = true;
-                        card.SetReward(TDFlopTable.dictHack[RandomHelper.Range(0, TDFlopTable.dictHack.Count - 1)].id);
+                        card.SetReward(TDFlopTable.dictHack[RandomHelper.Range(0, TDFlopTable.dictHack.Count)].id);
                     }
                     else
                     {
-                        card.SetReward(TDFlopTable.dictNormal[RandomHelper.Range(0, TDFlopTable.dictNormal.Count - 1)].id);
+                        card.SetReward(TDFlopTable.dictNormal[RandomHelper.Range(0, TDFlopTable.dictNormal.Count)].id);
                     }
                     card.ShowReward();
                 }
