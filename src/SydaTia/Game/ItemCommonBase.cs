@@ -105,8 +105,8 @@ namespace SydaTia.Game
                 object _Object = m_ResLoader.LoadSync(m_TDItemCommon.spinName);
                 _SkeletonGraphic.skeletonDataAsset = _Object as SkeletonDataAsset;
                 // The data asset is set before Initialize and Rebuild, so the skeleton is built
-                // from the newly loaded asset.
-                _SkeletonGraphic.Initialize(false);
+                // from the newly loaded asset; overwrite rebuilds it on a reused component too.
+                _SkeletonGraphic.Initialize(true);
                 _SkeletonGraphic.Rebuild(CanvasUpdate.PreRender);
                 _SkeletonGraphic.material.shader = Shader.Find("Spine/SkeletonGraphic (Premultiply Alpha)");
                 _SkeletonGraphic.AnimationState.SetAnimation(0, "idle", true);
