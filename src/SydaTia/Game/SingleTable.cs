@@ -39,7 +39,7 @@ namespace SydaTia.Game
             }
             transform.SetParent(trsParent);
             transform.localScale = new Vector3(1, 0.7f, 1);
-            transform.localEulerAngles = Vector3.one;
+            transform.localEulerAngles = Vector3.zero;
             transform.localPosition = new Vector3(0, -50, 0);
         }
         void HandleWinTableShow()
