@@ -153,11 +153,13 @@ namespace SydaTia.Game
 
                 List<Transform> tranList = m_ImgGuideMain.transform.GetChildTrsList();
                 Vector3[] pos = new Vector3[tranList.Count];
-                m_ImgGuideHand.transform.localPosition = pos[0];
                 for (int i = 0; i < tranList.Count; i++)
                 {
                     pos[i] = tranList[i].localPosition;
                 }
+                // The hand's earlier loop stops, so only the new path drives it.
+                m_ImgGuideHand.transform.DOKill();
+                m_ImgGuideHand.transform.localPosition = pos[0];
                 m_ImgGuideHand.transform.DOLocalPath(pos, 2f, PathType.Linear, PathMode.Full3D, 10)
                     .SetLoops(-1);
 
@@ -295,11 +297,13 @@ namespace SydaTia.Game
 
                     List<Transform> tranList = m_ImgGuideBouns.transform.GetChildTrsList();
                     Vector3[] pos = new Vector3[tranList.Count];
-                    m_ImgGuideHand.transform.localPosition = pos[0];
                     for (int i = 0; i < tranList.Count; i++)
                     {
                         pos[i] = tranList[i].localPosition;
                     }
+                    // The hand's earlier loop stops, so only the new path drives it.
+                    m_ImgGuideHand.transform.DOKill();
+                    m_ImgGuideHand.transform.localPosition = pos[0];
                     m_ImgGuideHand.transform.DOLocalPath(pos, 2f, PathType.Linear, PathMode.Full3D, 10)
                         .SetLoops(-1);
                 }
