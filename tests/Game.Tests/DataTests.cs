@@ -285,6 +285,10 @@ namespace Game.Tests
                 star.ProcessClickAction();
                 Assert.Equal(6, star.info.GetItemLevel());
                 Assert.Equal(0, game.info.GetGoldCount());
+                // Back to level 1, the price is level 1's again.
+                star.info.RefreshLevel();
+                Assert.Equal(10L, star.info.GetPrice());
+                Assert.Equal("10", star.info.GetDisplayPriceValue(false));
                 UpgradeHandler tooth = Handler(game, "ToothCount");
                 tooth.DoFreeLevelUp(tooth.data.maxLevel - tooth.info.GetItemLevel());
                 game.info.AddGoldCount(1000000);

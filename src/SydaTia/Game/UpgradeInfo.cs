@@ -106,12 +106,12 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Price is not recalculated here; it keeps the old level's price until CalculatePrice next
-        /// runs.
+        /// Price and its display are recalculated for level 1.
         /// </summary>
         public void RefreshLevel()
         {
             m_ItemLevel = 1;
+            CalculatePrice();
             SetDataDirty();
         }
 
