@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Ixberex;
 using SydaTia.Game;
 using Xunit;
@@ -295,6 +297,21 @@ namespace Game.Tests
                 tooth.ProcessClickAction();
                 Assert.Equal(tooth.data.maxLevel, tooth.info.GetItemLevel());
                 Assert.Equal(1000000, game.info.GetGoldCount());
+
+                // Dotted decimals read alike on a comma-decimal locale.
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    TDUpgradeItemTable.Parse(Encoding.UTF8.GetBytes("Id\tHandler\tInitValue\tValueFactor\tPriceFactorLevel1\tInitPrice\n"
+                        + "99\tSydaTia.Game.NoHandler\t2.5\t0.97\t100\t5\n"));
+                    Assert.Equal(2.5f, TDUpgradeItemTable.GetData(99).initValueFloat);
+                    Assert.Equal(0.97f, TDUpgradeItemTable.GetData(99).valueFactorFloat);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
             }
 
             // FormulaCaculator's five forms, on the examples its comments give.

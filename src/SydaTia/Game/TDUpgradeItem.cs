@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Ixberex;
 
 namespace SydaTia.Game
@@ -78,7 +79,7 @@ namespace SydaTia.Game
                     }
                     else
                     {
-                        m_InitValueFloat = float.Parse(m_InitValue);
+                        m_InitValueFloat = float.Parse(m_InitValue, CultureInfo.InvariantCulture);
                     }
                 }
 
@@ -102,7 +103,7 @@ namespace SydaTia.Game
                     }
                     else
                     {
-                        m_ValueFactorFloat = float.Parse(m_ValueFactor);
+                        m_ValueFactorFloat = float.Parse(m_ValueFactor, CultureInfo.InvariantCulture);
                     }
                 }
 
