@@ -298,7 +298,8 @@ namespace Game.Tests
                 Assert.Equal(tooth.data.maxLevel, tooth.info.GetItemLevel());
                 Assert.Equal(1000000, game.info.GetGoldCount());
 
-                // Dotted decimals read alike on a comma-decimal locale.
+                // Dotted decimals read alike on a comma-decimal locale; a handler class that is
+                // not found leaves the item without a handler instead of throwing.
                 CultureInfo culture = CultureInfo.CurrentCulture;
                 CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 try
@@ -312,6 +313,10 @@ namespace Game.Tests
                 {
                     CultureInfo.CurrentCulture = culture;
                 }
+                UpgradeInfo unknown = new UpgradeInfo { m_ItemID = 99 };
+                unknown.Init(false);
+                Assert.Null(unknown.GetHandler());
+                Assert.Equal(5L, unknown.GetPrice());
             }
 
             // FormulaCaculator's five forms, on the examples its comments give.

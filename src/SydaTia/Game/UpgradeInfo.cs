@@ -41,6 +41,10 @@ namespace SydaTia.Game
             CalculatePrice();
 
             m_Handler = UpgradeHandlerMgr.CreateItemHandler(m_Data.handler);
+            if (m_Handler == null)
+            {
+                return;
+            }
             m_Handler.SetInfo(m_Data, this);
 
             // New-player setup runs before InitValue so the handler's value starts from the
