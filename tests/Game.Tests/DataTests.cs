@@ -326,6 +326,9 @@ namespace Game.Tests
             Assert.Equal("16", FormulaCaculator.CalcFormulaVal(4, 1, new BigInteger[] { 0, 1 }).ToString());
             Assert.Equal("18", FormulaCaculator.CalcFormulaVal(7, 3, new BigInteger[] { 10, 2, 4 }).ToString());
             Assert.Equal("0", FormulaCaculator.CalcFormulaVal(1, 4, new BigInteger[] { 10 }).ToString());
+            // Exact past float's 2^24: 11^7 = 19487171 and 301^4 = 8208541201.
+            Assert.Equal("19487171", FormulaCaculator.CalcFormulaVal(3, 10, new BigInteger[] { 1, 7, 0 }).ToString());
+            Assert.Equal("8208541201", FormulaCaculator.CalcFormulaVal(4, 300, new BigInteger[] { 0, 1 }).ToString());
         }
 
         [Fact]

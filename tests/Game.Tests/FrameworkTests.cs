@@ -267,7 +267,7 @@ namespace Game.Tests
             Assert.Equal("12", new BigInteger(12.5f.ToString()).ToString());
             Assert.Equal(new BigInteger(-5), new BigInteger("-5"));
 
-            // FormulaCaculator type 3 builds a BigInteger from float.Pow's text: (9+1)^10 is "1E+10".
+            // FormulaCaculator type 3 past the int range: ((9+1)^10 + 1) * 2.
             BigInteger[] args = { new BigInteger(2), new BigInteger(10), new BigInteger(1) };
             Assert.Equal("20000000002", FormulaCaculator.CalcFormulaVal(3, 9, args).ToString());
         }

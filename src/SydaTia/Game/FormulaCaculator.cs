@@ -46,9 +46,9 @@ public class FormulaCaculator
 			case 3:
 				if (args.Length < 3) return bi;
 
-				// Computes ((lvl+1)^args[1] + args[2]) * args[0], with the power taken in float.
+				// Computes ((lvl+1)^args[1] + args[2]) * args[0], with the power taken exactly.
 				// With args [2,2,1] and lvl 2, this gives (9+1)*2 = 20.
-				bi = (new BigInteger(Mathf.Pow(lvl + 1, float.Parse(args[1].ToString())).ToString()) + args[2]) * args[0];
+				bi = (new BigInteger(System.Numerics.BigInteger.Pow(lvl + 1, int.Parse(args[1].ToString())).ToString()) + args[2]) * args[0];
 				break;
 
 			case 4:			//产生积分公式相关
@@ -58,8 +58,8 @@ public class FormulaCaculator
 				// the terms are 15 and 1, giving 16.
 				for (int i = lvl; i >= 0; i--)
 				{
-					float add = 4 * Mathf.Pow(i, 3) + 6 * Mathf.Pow(i, 2) + 4 * i + 1;
-					bi += args[1] * new BigInteger(add.ToString());
+					long add = 4L * i * i * i + 6L * i * i + 4L * i + 1;
+					bi += args[1] * new BigInteger(add);
 				}
 				bi += args[0];
 				break;
