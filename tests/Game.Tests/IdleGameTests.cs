@@ -211,7 +211,15 @@ namespace Game.Tests
                 // The booster is kept: a new start pays stars with it.
                 game.Restart();
                 Assert.Equal(2f, TSingleton<SimulationValueControl>.S.starPrice.value);
-                Assert.Equal("Income 200%", game.Find("HomePanel/m_ShopListView/Content").GetChild(0).GetComponent<ShopButton>().titleText.text);
+                booster = game.Find("HomePanel/m_ShopListView/Content").GetChild(0).GetComponent<ShopButton>();
+                Assert.Equal("Income 200%", booster.titleText.text);
+
+                // A purchase that leaves enough diamonds for another redraws at the new level.
+                game.info.AddDiamondCount(20);
+                game.Run(0.1f);
+                Click(game, booster.diamondPurchaseButton);
+                Assert.Equal("Income 300%", booster.titleText.text);
+                Assert.Equal("10", game.Text("HomePanel/m_DiamondLabel"));
             }
         }
 

@@ -191,19 +191,23 @@ namespace SydaTia.Game
             }            
         }
         /// <summary>
-        /// Value listeners run before the level rises, and the value is not recalculated.
+        /// The shop's diamond path: OnProcessClickAction takes the diamonds, so no gold is paid here.
+        /// Listeners run once the level has risen and the value is recalculated.
         /// </summary>
         public void ProcessPurchaseAction()
         {
             if (!isActionAble)
                 return;
-
+            if (isMaxLevel)
+                return;
 
             if (OnProcessClickAction())
             {
+                m_Info.AddItemLevel(1);
+                CalculateValue();
+                UpdateDisplayString();
                 FireActionStateUpdateEvent();
                 FireValueUpdateEvent();
-                m_Info.AddItemLevel(1);
             }
         }
 
