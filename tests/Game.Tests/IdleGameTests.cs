@@ -135,6 +135,13 @@ namespace Game.Tests
                 game.info.GetHandlerByKey("ToothCount").ProcessClickAction();
                 Assert.Equal(20, Level(game, "ToothCount"));
                 Assert.Equal(1000000, game.info.GetGoldCount());
+
+                // A destroyed cell no longer redraws on a player level-up.
+                UnityEngine.Object.Destroy(teeth.gameObject);
+                game.Run(0.02f);
+                teeth.titleLabel.text = "";
+                TSingleton<EventSystem>.S.Send(EventID.OnPlayerLevelUp);
+                Assert.Equal("", teeth.titleLabel.text);
             }
         }
 

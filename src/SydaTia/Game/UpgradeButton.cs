@@ -91,6 +91,7 @@ namespace SydaTia.Game
         protected void OnDestroy()
         {
             UnBindHandler();
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnPlayerLevelUp, UpdateUI);
         }
 
         protected void BindHandler()
@@ -158,8 +159,7 @@ namespace SydaTia.Game
                 AdTurntableButton.onClick.AddListener(OnClickAdTurntableButton);
             }    
 
-            // Every instance registers for level-up, and OnDestroy shown here never unregisters
-            // it.
+            // Every instance registers for level-up, and OnDestroy unregisters it.
             TSingleton<EventSystem>.S.Register(EventID.OnPlayerLevelUp, UpdateUI);
         }
 
