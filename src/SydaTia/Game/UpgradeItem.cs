@@ -123,10 +123,10 @@ namespace SydaTia.Game
         /// </summary>
         private void UpdateUI()
         {
-            // At max level only the sprite and price label change. The button's enabled state and
-            // the value text keep what they had.
+            // At max level the button is disabled and the price label reads "Max Level".
             if (m_Handler.isMaxLevel)
             {
+                m_ActionButton.enabled = false;
                 m_ButtonStateImage.sprite = m_Panel.FindSprite("ui-button-1", true);
                 m_PriceLabel.text = "Max Level";
             }
@@ -142,8 +142,8 @@ namespace SydaTia.Game
                     m_ButtonStateImage.sprite = m_Panel.FindSprite("ui-button-1", true);
                 }
                 m_PriceLabel.text = BigIntToShortHelper.BigToShortString(m_Handler.info.GetPrice());
-                m_ShowValueLabel.text = m_Handler.GetDisplayEffectValue(true) + TDLanguageTable.Get(m_Handler.data.unitDisplay);
             }
+            m_ShowValueLabel.text = m_Handler.GetDisplayEffectValue(true) + TDLanguageTable.Get(m_Handler.data.unitDisplay);
         }
     }
 }
