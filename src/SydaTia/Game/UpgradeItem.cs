@@ -107,12 +107,12 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Polls as well as listening: it redraws whenever isActionAble no longer matches the
-        /// button's enabled state.
+        /// Polls as well as listening: it redraws whenever the button's enabled state no longer
+        /// matches whether the item can be bought (affordable and below its max level).
         /// </summary>
         void Update()
         {
-            if (m_Handler != null && m_Handler.isActionAble != m_ActionButton.enabled)
+            if (m_Handler != null && (m_Handler.isActionAble && !m_Handler.isMaxLevel) != m_ActionButton.enabled)
             {
                 UpdateUI();
             }
