@@ -288,7 +288,7 @@ namespace SydaTia.Game
             tips.GetComponent<Text>().text = TDLanguageTable.Get(string.Format("tips_{0}", m_Handler.data.key));
             // The tip rises 180 local units over 1.5 seconds and then goes back to the pool. If
             // the tween is killed early, the tip is never recycled.
-            tips.transform.DOLocalMoveY(180, 1.5f)
+            tips.transform.DOLocalMoveY(tips.transform.localPosition.y + 180, 1.5f)
                 .OnComplete(() => {
                     TMonoSingleton<GameObjectPoolMgr>.S.Recycle(tips);
                 }); //动画结束执行
