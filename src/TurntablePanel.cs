@@ -98,6 +98,11 @@ public class TurntablePanel : UpgradeButtonHolderPanel
     /// </summary>
     private void RollTurnTable(int key, params object[] param)
     {
+        // A start while the wheel is still turning is ignored.
+        if (!m_IsPause)
+        {
+            return;
+        }
         m_IsTurntable = true;
         string res = string.Empty;
         // This is a sequential draw. Each item wins when a roll in [0, sum) is at most its weight,
@@ -123,8 +128,8 @@ public class TurntablePanel : UpgradeButtonHolderPanel
 
     private void Roll(int id, int angle)
     {
-        // A roll that arrives while a spin is in progress is ignored. RollTurnTable sets m_IsPause
-        // to true just before calling, though, so that guard never blocks a call from there.
+        // A roll that arrives while a spin is in progress is ignored. RollTurnTable has already
+        // returned in that case, so the m_IsPause it sets just before calling is already true.
         if (m_IsPause)
         {
             m_IsPause = false;

@@ -307,6 +307,13 @@ namespace Game.Tests
 
                 Spin(game, "AdTurntableButton");
                 Assert.Equal("01:59:50", game.Text(Wheel + "freeTurntableTimeLable"));
+
+                // A second start while the wheel turns is ignored: one prize (gold counts an ad).
+                int ads = game.info.m_AdCount, levels = game.info.GetToatlLevel();
+                game.Click(Wheel + "AdTurntableButton");
+                game.Click(Wheel + "AdTurntableButton");
+                game.Run(4.5f);
+                Assert.Equal(1, game.info.m_AdCount - ads + game.info.GetToatlLevel() - levels);
             }
         }
 
