@@ -216,9 +216,13 @@ public class TurntablePanel : UpgradeButtonHolderPanel
 
     private void SkillReward()
     {
+        // With no group-1 handler below max level other than id 12 left, there is no skill prize.
+        if (DataClassHandler<GameInfo>.data.GetUpgradeInfoList().TrueForAll(i => i.GetHandler().isMaxLevel || i.GetData().id == 12 || i.GetData().group != 1))
+        {
+            return;
+        }
         tempHandler = DataClassHandler<GameInfo>.data.GetInfoHelper().GetRandomHandler();
-        // Rerolls until it finds a group-1 handler that is not at max level and is not id 12. If
-        // no handler qualifies, this loop never ends.
+        // Rerolls until it finds a group-1 handler that is not at max level and is not id 12.
         while (tempHandler.isMaxLevel || tempHandler.data.id == 12 || tempHandler.data.group != 1)
         {
             tempHandler = DataClassHandler<GameInfo>.data.GetInfoHelper().GetRandomHandler();
