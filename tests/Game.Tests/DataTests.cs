@@ -245,6 +245,15 @@ namespace Game.Tests
                 upgrades.SetProcess(4);
                 upgrades.SetStartTime();
                 Assert.Equal(4, upgrades.GetProcess());
+
+                // The achievement's last step, once claimed, stays claimed.
+                Handler(game, "StarPrice").DoFreeLevelUp(100);
+                for (int i = 0; i < 3; i++)
+                {
+                    starTask.CompleteTask();
+                }
+                Assert.Equal(100, starTask.GetTaskGoal());
+                Assert.Equal(TaskInfo.FINISH, starTask.taskState);
             }
         }
 

@@ -55,9 +55,9 @@ namespace SydaTia.Game
 				(DataClassHandler<GameInfo>.data).AddDiamondCount(GetTaskReward());
 			}
 
-			// needNew 0 marks an achievement task: it moves to the next goal step and reopens.
-			// Daily tasks are marked claimed (2) until the day changes.
-			if (task.needNew==0)
+			// needNew 0 marks an achievement task: it moves to the next goal step and reopens; its
+			// last step stays claimed (2). Daily tasks are marked claimed until the day changes.
+			if (task.needNew==0 && currentTaskIndex < task.questGoal.Split('/').Length - 1)
 			{
 				currentTaskIndex++;
 				SetTaskState(1);
