@@ -227,6 +227,17 @@ namespace Game.Tests
                 Click(game, booster.diamondPurchaseButton);
                 Assert.Equal("Income 300%", booster.titleText.text);
                 Assert.Equal("10", game.Text("HomePanel/m_DiamondLabel"));
+
+                // A row naming a ShopModule service runs it: RandomLevelUp raises a random item.
+                var reader = new DataStreamReader(System.Text.Encoding.UTF8.GetBytes("ServiceKey\nRandomLevelUp\n"));
+                var row = new TDPurchase();
+                row.ReadRow(reader, reader.GetFieldIndex(TDPurchase.GetFieldHeadIndex()));
+                int levels = game.info.GetToatlLevel();
+                for (int i = 0; i < 10; i++)
+                {
+                    TSingleton<EventSystem>.S.Send(SDKEventID.OnPurchaseSuccess, row);
+                }
+                Assert.True(game.info.GetToatlLevel() > levels);
             }
         }
 

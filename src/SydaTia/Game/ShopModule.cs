@@ -62,8 +62,8 @@ namespace SydaTia.Game
                 return;
             }
 
-            // serviceKey must name a public static method on this type that takes a TDPurchase,
-            // because it is invoked with a null target.
+            // serviceKey must name a public method on this type: a static one runs without a
+            // target, an instance one on this module; it gets the TDPurchase if it takes one.
             MethodInfo method = shopServiceType.GetMethod(data.serviceKey);
 
             if (method == null)
@@ -76,7 +76,7 @@ namespace SydaTia.Game
             // event.
             try
             {
-                method.Invoke(null, new object[] { data });
+                method.Invoke(method.IsStatic ? null : this, method.GetParameters().Length == 0 ? null : new object[] { data });
             }
             catch (Exception e)
             {
