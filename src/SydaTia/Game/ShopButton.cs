@@ -76,7 +76,10 @@ namespace SydaTia.Game
 
         private void OnHandlerActionStateUpdate()
         {
-            m_Updater.UpdateShopButtonUI(this,m_Handler);
+            if (m_Updater != null)
+            {
+                m_Updater.UpdateShopButtonUI(this,m_Handler);
+            }
         }
 
         protected void UpdateUI(int key, params object[] param)
@@ -128,7 +131,7 @@ namespace SydaTia.Game
 
         protected void Update()
         {
-            if (m_Handler != null && (m_IsActionable != m_Handler.isActionAble))
+            if (m_Handler != null && m_Updater != null && (m_IsActionable != m_Handler.isActionAble))
             {
                 m_Updater.UpdateShopButtonUI(this,m_Handler);
                 m_IsActionable = m_Handler.isActionAble;
