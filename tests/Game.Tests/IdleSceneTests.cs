@@ -121,6 +121,16 @@ namespace Game.Tests
                 Assert.Equal(15, game.info.GetDiamondCount());
                 game.Run(66);
                 Assert.Single(game.info.GetDiamondPack());
+
+                // Collected while the third pack still flies in: packs still stop at 3.
+                while (game.info.GetDiamondPack().Count < 3)
+                {
+                    game.Run(0.1f);
+                }
+                game.Click("HomePanel/m_DiamondPackButton");
+                game.Click("DiamondBoxPanel/m_BtnCollect");
+                game.Run(400);
+                Assert.Equal(3, game.info.GetDiamondPack().Count);
             }
         }
 

@@ -179,10 +179,15 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Adds the pack at once, then flies the icon to the pack button. The next pack is only
-        /// scheduled when the tween ends, which keeps one pending at a time.
+        /// scheduled when the tween ends. A pack timer that fires with 3 already held adds
+        /// nothing and ends: two can be pending after a collect during a flight.
         /// </summary>
         private void DoShowDiamondPack(int v)
         {
+            if (DataClassHandler<GameInfo>.data.GetDiamondPack().Count >= 3)
+            {
+                return;
+            }
             m_DiamondPackTransform.rectTransform.position = m_InitPos1.position;
             m_DiamondPackTransform.gameObject.SetActive(true);
             DataClassHandler<GameInfo>.data.AddDiamondPack();
