@@ -96,6 +96,9 @@ namespace UnityEngine
         /// <summary>Components of the templates Resources.Load returns, where the loading code alone determines them.</summary>
         private static readonly Dictionary<string, string[]> s_Assets = new Dictionary<string, string[]>
         {
+            { "Stone1", new[] { "SydaTia.Game.Stone" } },
+            { "Stone2", new[] { "SydaTia.Game.Stone" } },
+            { "Stone3", new[] { "SydaTia.Game.Stone" } },
             { "State2", new[] { "SydaTia.Game.Stone" } },
             { "State3", new[] { "SydaTia.Game.Stone" } },
             { "State4", new[] { "SydaTia.Game.Stone" } },

@@ -229,6 +229,12 @@ namespace Game.Tests
                 game.Restart();
                 Assert.Equal(2, game.info.GetCurrentSkinIndex());
                 Assert.Equal(2, StoneControl.S.GetCurrentSkinByIndex(0).group);
+
+                // Skin 1's three stone pools each hold their own stone.
+                for (int i = 1; i <= 3; i++)
+                {
+                    Assert.Equal("Stone" + i + "(Clone)", TMonoSingleton<GameObjectPoolMgr>.S.Allocate("Stone" + i).name);
+                }
             }
         }
 

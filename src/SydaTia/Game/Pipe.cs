@@ -15,8 +15,8 @@ namespace SydaTia.Game
         private const int STONE_STATE = 3;
 
         /// <summary>
-        /// The stone pool of each skin 1 to 5, as StoneControl.AddStone picks them (skin 1's three
-        /// pools hold the same prefab).
+        /// The stone pool of each skin 1 to 5, as StoneControl.AddStone picks them (skin 1 takes
+        /// the first of its three pools).
         /// </summary>
         private static readonly string[] SKIN_STONE_POOL_NAMES = new string[] { "Stone1", "SkinState4", "SkinState3", "SkinState2", "SkinState4" };
 

@@ -123,7 +123,7 @@ namespace SydaTia.Game
             {
                 var poolName = string.Format("Stone{0}", i);
 
-                var poolObj = loader.LoadSync("State3") as GameObject;
+                var poolObj = loader.LoadSync(poolName) as GameObject;
 
                 m_StonePools[i - 1] = TMonoSingleton<GameObjectPoolMgr>.S.CreatePool(poolName, poolObj, 10000, 5);
 
