@@ -385,6 +385,17 @@ namespace Game.Tests
                 Assert.Equal("12/10", Child<Text>(upgrades, "m_TaskProcessLabel").text);
                 Assert.Equal("3/3", Child<Text>(Task(game, "m_DailyListView", "Watch"), "m_TaskProcessLabel").text);
                 Assert.Equal("1.5K", Child<Text>(upgrades, "m_TaskRewrdCount").text);
+
+                // The rows go out of view and back: they still show the claims below.
+                Transform rows = game.Find("TaskPanel/m_DailyListView/Content");
+                foreach (string message in new[] { "OnBecameInvisible", "OnBecameVisible" })
+                {
+                    for (int i = 0; i < rows.childCount; i++)
+                    {
+                        rows.GetChild(i).gameObject.SendMessage(message);
+                    }
+                    game.Run(0.1f);
+                }
                 Click(game, Child<Button>(upgrades, "m_CompleteButton"));
                 Assert.Equal(gold + 1500, game.info.GetGoldCount());
                 game.Run(0.1f);

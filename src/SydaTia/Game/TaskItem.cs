@@ -49,6 +49,7 @@ namespace SydaTia.Game
         public void Init(TDTask task, AbstractPanel panel)
         {
             isActive = true;
+            enabled = true;
             m_Task = task;
 
             m_ParentPanel = panel;
@@ -114,7 +115,7 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Polling stops, by disabling the component, once the row becomes invisible.
-        /// OnBecameVisible sets the flag again, but it does not re-enable the component.
+        /// OnBecameVisible and Init set the flag again and re-enable the component.
         /// </summary>
         private void Update()
         {
@@ -145,6 +146,7 @@ namespace SydaTia.Game
         private void OnBecameVisible()
         {
             isActive = true;
+            enabled = true;
         }
     }
 }
