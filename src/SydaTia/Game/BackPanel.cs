@@ -88,8 +88,8 @@ namespace SydaTia.Game
 		{
 			long goldGift = m_BackGetcount;
 			// Step v shows 0.025 * v of the total, so step 40 shows all of it; e.g. 8000 at v = 20
-			// shows 4000. The int cast truncates totals above int range.
-			m_GetCountLabel.text = "$" + BigIntHelper.Convert2CurrencyFormat( ((int)(goldGift * (0.025f * v))).ToString());
+			// shows 4000. The long cast drops the fraction.
+			m_GetCountLabel.text = "$" + BigIntHelper.Convert2CurrencyFormat( ((long)(goldGift * (0.025f * v))).ToString());
 		}
 
 		private void UpdateUI()
