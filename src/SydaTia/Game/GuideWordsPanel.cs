@@ -23,7 +23,8 @@ namespace SydaTia.Game
         [SerializeField]
         protected Vector3   m_TarPos;
 
-        protected Vector3 m_OldPos = Vector3.zero;
+        // NaN until the first move, so a first target at the origin still moves the frame.
+        protected Vector3 m_OldPos = new Vector3(float.NaN, float.NaN, float.NaN);
 
         protected override void OnPanelOpen(params object[] args)
         {
