@@ -19,7 +19,8 @@ public class GuideSpineHandPanel : AbstractPanel
     protected float m_FlySpeed = 500;
     [SerializeField]
     protected Vector3 m_MoveToPos = new Vector3(0, 15, 0);
-    protected Vector3 m_OldPos = Vector3.zero;
+    // NaN until the first move, so a first target at the origin still places the hand.
+    protected Vector3 m_OldPos = new Vector3(float.NaN, float.NaN, float.NaN);
     /// <summary>
     /// Args are the target, then an optional offset, move offset and animation name. With no args
     /// the previous state is kept.
