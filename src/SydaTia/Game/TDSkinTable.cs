@@ -32,11 +32,12 @@ namespace SydaTia.Game
         {
         }
         /// <summary>
-        /// Must run after Parse, since it reads dataList. It also builds each skin's myColors, and
-        /// rows land in each group list in table order.
+        /// Must run after Parse, since it reads dataList. It rebuilds the map from scratch, builds
+        /// each skin's myColors, and rows land in each group list in table order.
         /// </summary>
         public static void InitSkinTable()
         {
+            SkinTableMap.Clear();
             for (int i = 0; i < count; i++)
             {
                 dataList[i].InitColorArray();
