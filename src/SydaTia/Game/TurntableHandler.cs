@@ -32,7 +32,7 @@ namespace SydaTia.Game
                 return m_turntableState;
             }
             // Most code here writes the field directly, so those changes do not fire the
-            // action-state event.
+            // action-state event; OnAdStateChange fires it itself.
             protected set
             {
                 if (m_turntableState == value)
@@ -226,7 +226,7 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Ad readiness changes only the ad half of the state; free or not comes from the remaining
-        /// seconds.
+        /// seconds. Listeners then get the action-state event.
         /// </summary>
         private void OnAdStateChange(bool state)
         {
@@ -282,6 +282,7 @@ namespace SydaTia.Game
                     }
                 }
             }
+            FireActionStateUpdateEvent();
         }
 
         #region Help
