@@ -237,7 +237,7 @@ namespace Game.Tests
                 Assert.Equal(0, upgrades.GetProcess());
                 Assert.Equal(TaskInfo.UNACTIVED, upgrades.taskState);
                 Assert.Equal(today, upgrades.currentDay);
-                long coins = upgrades.GetTaskReward() * 100 * (int)Math.Pow(1.1, info.GetToatlLevel());
+                long coins = (long)(upgrades.GetTaskReward() * 100 * (float)Math.Pow(1.1f, info.GetToatlLevel()));
                 Assert.Equal(coins, upgrades.GetCoinsValue());
                 Assert.Equal(firstGoal, starTask.GetProcess());
 

@@ -384,7 +384,7 @@ namespace Game.Tests
                 TaskItem upgrades = Task(game, "m_DailyListView", "Upgrade");
                 Assert.Equal("12/10", Child<Text>(upgrades, "m_TaskProcessLabel").text);
                 Assert.Equal("3/3", Child<Text>(Task(game, "m_DailyListView", "Watch"), "m_TaskProcessLabel").text);
-                Assert.Equal("1.5K", Child<Text>(upgrades, "m_TaskRewrdCount").text);
+                Assert.Equal("1.7K", Child<Text>(upgrades, "m_TaskRewrdCount").text);
 
                 // The rows go out of view and back: they still show the claims below.
                 Transform rows = game.Find("TaskPanel/m_DailyListView/Content");
@@ -397,7 +397,7 @@ namespace Game.Tests
                     game.Run(0.1f);
                 }
                 Click(game, Child<Button>(upgrades, "m_CompleteButton"));
-                Assert.Equal(gold + 1500, game.info.GetGoldCount());
+                Assert.Equal(gold + 1726, game.info.GetGoldCount());
                 game.Run(0.1f);
                 Click(game, Child<Button>(Task(game, "m_DailyListView", "Watch"), "m_CompleteButton"));
                 Assert.Equal(5, game.info.GetDiamondCount());

@@ -143,10 +143,10 @@ namespace SydaTia.Game
 
 				if (task.rewardType == "0")
 				{
-					// The power is truncated to int before multiplying; at total level 7, 1.1^7 ≈
-					// 1.95 becomes 1, so reward 5 gives 500.
-					coinsValue =(GetTaskReward() * 100 * (int) Mathf.Pow(1.1f, (DataClassHandler<GameInfo>.data)
-						.GetToatlLevel())).ToString();
+					// Only the product is cut to a whole number; at total level 7, 1.1^7 ≈ 1.95, so
+					// reward 5 gives 974.
+					coinsValue =((long)(GetTaskReward() * 100 * Mathf.Pow(1.1f, (DataClassHandler<GameInfo>.data)
+						.GetToatlLevel()))).ToString();
 				}
 			}
 
