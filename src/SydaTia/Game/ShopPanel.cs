@@ -17,6 +17,7 @@ namespace SydaTia.Game
 
         protected override void OnOpen()
         {
+            m_DiamondCount.text = GameInfo.data.GetDiamondCount().ToString();
         }
 
         protected override void OnPanelOpen(params object[] args)
@@ -24,8 +25,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The diamond count is read only once, at init, and is not refreshed when the panel
-        /// reopens.
+        /// The diamond count is read at init, and OnOpen reads it again on every open, also of a
+        /// panel already open.
         /// </summary>
         protected override void OnUIInit()
         {
