@@ -10,7 +10,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The framework rules the jobs rest on: timers, events, tables, saves, numbers, panels.
+    /// The framework rules the game rests on: timers, events, tables, saves, numbers, panels.
     /// </summary>
     public class FrameworkTests
     {

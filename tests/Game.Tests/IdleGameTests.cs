@@ -9,14 +9,14 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The idle mining game, jobs 1 to 8 of DESIGN.md section 7: one test a job played from the
-    /// start by clicks, then the rules the job rests on.
+    /// The idle mining game's start, upgrades, shop, skills, turntable, tasks, home bonus and offline
+    /// earnings: each played from the start by clicks, then the rules it rests on.
     /// </summary>
     public class IdleGameTests
     {
         private const string Wheel = "TurntablePanel/m_Upgradebutton/";
 
-        // 1. Start
+        // Start
         [Fact]
         public void StartOpensFirstScreensReloadsTheSaveAndLogsInAsGuest()
         {
@@ -46,7 +46,7 @@ namespace Game.Tests
             }
         }
 
-        // 2. Upgrading a home-list item
+        // Upgrading a home-list item
         [Fact]
         public void UpgradePaysLevelsRedrawsAndOffersFreeLevels()
         {
@@ -180,7 +180,7 @@ namespace Game.Tests
             }
         }
 
-        // 3. Shop list
+        // Shop list
         [Fact]
         public void ShopTakesDiamondsAndLeavesMoneyItemsUnpaid()
         {
@@ -241,7 +241,7 @@ namespace Game.Tests
             }
         }
 
-        // 4. Skills
+        // Skills
         [Fact]
         public void SkillsBoostThroughAnAdCountDownAndEnd()
         {
@@ -302,7 +302,7 @@ namespace Game.Tests
             }
         }
 
-        // 5. Turntable
+        // Turntable
         [Fact]
         public void TurntableFreeSpinStartsCooldownAndPaysTheDrawnPrize()
         {
@@ -351,7 +351,7 @@ namespace Game.Tests
             }
         }
 
-        // 6. Tasks
+        // Tasks
         [Fact]
         public void TasksAdvanceWithUpgradesAndAdsAndPay()
         {
@@ -443,7 +443,7 @@ namespace Game.Tests
             }
         }
 
-        // 7. Home bonus
+        // Home bonus
         [Fact]
         public void HomeBonusAppearsWithAnAdAndPaysTwiceItsValue()
         {
@@ -479,7 +479,7 @@ namespace Game.Tests
             }
         }
 
-        // 8. Offline earnings
+        // Offline earnings
         [Fact]
         public void OfflineEarningsPayOnceOrMultipliedThroughAnAd()
         {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs 9 to 15 of the idle mining game: diamond packs, the gift offer, skins, sound, the
+    /// The idle mining game's diamond packs, the gift offer, skins, sound, the
     /// mining scene, the tutorial and the panels nothing opens.
     /// </summary>
     public class IdleSceneTests
@@ -73,7 +73,7 @@ namespace Game.Tests
             return log.ToString();
         }
 
-        // 9. Diamond packs
+        // Diamond packs
         [Fact]
         public void DiamondPackArrivesAndIsCollectedIntoDiamonds()
         {
@@ -134,7 +134,7 @@ namespace Game.Tests
             }
         }
 
-        // 10. Gift offer
+        // Gift offer
         [Fact]
         public void GiftOfferCountsDownAndItsAdDoublesIncomeForHalfAnHour()
         {
@@ -191,7 +191,7 @@ namespace Game.Tests
             }
         }
 
-        // 11. Skins
+        // Skins
         [Fact]
         public void SwitchButtonAndThemeSwitchChangeTheStoneColours()
         {
@@ -238,7 +238,7 @@ namespace Game.Tests
             }
         }
 
-        // 12. Sound
+        // Sound
         [Fact]
         public void HomeToggleAndSettingsSwitchTurnMusicAndSoundOnAndOff()
         {
@@ -284,7 +284,7 @@ namespace Game.Tests
             }
         }
 
-        // 13. The mining scene
+        // The mining scene
         [Fact]
         public void PipesFillTheStockGearsFollowUpgradesAndBrokenStonesPayGold()
         {
@@ -391,7 +391,7 @@ namespace Game.Tests
             }
         }
 
-        // 14. Tutorial
+        // Tutorial
         [Fact]
         public void TutorialTakesThreeTapsAndIsNotShownAgain()
         {
@@ -415,7 +415,7 @@ namespace Game.Tests
             }
         }
 
-        // 15. Panels nothing opens, opened through UIMgr with the arguments their code reads
+        // Panels nothing opens, opened through UIMgr with the arguments their code reads
         [Fact]
         public void BonusPanelPaysDoubleThroughAnAdAndNothingOnClose()
         {

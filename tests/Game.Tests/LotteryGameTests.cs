@@ -10,11 +10,12 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs 16-20: the guest login, GamingPanel's lists, the scratch card, the card flip and the catch game.
+    /// The scratch-card lottery's guest login, GamingPanel's lists, the scratch card, the card flip
+    /// and the catch game.
     /// </summary>
     public class LotteryGameTests
     {
-        // ---- 16. Login ----
+        // ---- Login ----
 
         [Fact]
         public void GuestLoginLeadsFromTheLogoToGamingPanel()
@@ -41,7 +42,7 @@ namespace Game.Tests
             }
         }
 
-        // ---- 17. GamingPanel's lists ----
+        // ---- GamingPanel's lists ----
 
         [Fact]
         public void BottomTabsBuildEachAreaListAndTheListSnapsToTheCentreItem()
@@ -102,7 +103,7 @@ namespace Game.Tests
             }
         }
 
-        // ---- 18. Scratch a card ----
+        // ---- Scratch a card ----
 
         [Fact]
         public void ScratchingABannerCardRevealsBothCardsAndPaysTheBonus()
@@ -208,7 +209,7 @@ namespace Game.Tests
             }
         }
 
-        // ---- 19. Card flip ----
+        // ---- Card flip ----
 
         [Fact]
         public void FlopGameForTokensFlipsThreeAndOneMoreAfterTheVideoThenPays()
@@ -356,7 +357,7 @@ namespace Game.Tests
             }
         }
 
-        // ---- 20. Catch game ----
+        // ---- Catch game ----
 
         [Fact]
         public void CatchGameCountsDownDropsGiftsAndBombsAndPaysTheScoreInTokens()

@@ -11,13 +11,14 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs 21-25: raffle tickets, free tokens, side menu and balance bar, the ad item, the winners ticker.
+    /// The scratch-card lottery's raffle tickets, free tokens, side menu and balance bar, the ad item
+    /// and the winners ticker.
     /// </summary>
     public class LotteryTicketTests
     {
         private static readonly int[] s_Multipliers = { 2, 3, 4, 5, 10 };
 
-        // ---- 21. Raffle tickets ----
+        // ---- Raffle tickets ----
 
         [Fact]
         public void TicketItemSpinsTheMultiplierAndEntersTickets()
@@ -192,7 +193,7 @@ namespace Game.Tests
             }
         }
 
-        // ---- 22. Free tokens ----
+        // ---- Free tokens ----
 
         [Fact]
         public void FreeTokensVideoGivesThousandTokens()
@@ -238,7 +239,7 @@ namespace Game.Tests
             }
         }
 
-        // ---- 23. Side menu and balance bar ----
+        // ---- Side menu and balance bar ----
 
         /// <summary>
         /// Nothing in the code opens LeftPanel, so the test opens it through UIMgr.
@@ -349,7 +350,7 @@ namespace Game.Tests
             }
         }
 
-        // ---- 24. Ad item ----
+        // ---- Ad item ----
 
         [Fact]
         public void AdItemGrantsAnExtraScratch()
@@ -427,7 +428,7 @@ namespace Game.Tests
             }
         }
 
-        // ---- 25. Winners ticker ----
+        // ---- Winners ticker ----
 
         [Fact]
         public void WinnersTickerShowsTableRowsInTurn()
