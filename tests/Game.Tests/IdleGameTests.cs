@@ -291,7 +291,7 @@ namespace Game.Tests
                 Assert.Equal(1f, TSingleton<SimulationValueControl>.S.gearRotateSpeed.value);
                 Assert.Equal("Extra time", super.skillTimeLabel.text);
 
-                ((AdInterface)TSingleton<AdsMgr>.S.GetAdInterface("Reward0")).SetAdReady(true);
+                TSingleton<AdsMgr>.S.GetAdInterface("Reward0").SetAdReady(true);
                 Assert.True(super.skillActionButton.enabled);
                 Click(game, super.skillActionButton);
                 Assert.Equal(2f, TSingleton<SimulationValueControl>.S.gearRotateSpeed.value);
@@ -468,7 +468,7 @@ namespace Game.Tests
             {
                 game.Run(120);
                 Assert.False(Shown(game, "HomePanel/m_BonusButton"));
-                ((AdInterface)TSingleton<AdsMgr>.S.GetAdInterface("Reward0")).SetAdReady(true);
+                TSingleton<AdsMgr>.S.GetAdInterface("Reward0").SetAdReady(true);
                 for (int i = 0; i < 60 && !Shown(game, "HomePanel/m_BonusButton"); i++)
                 {
                     game.Run(1);
