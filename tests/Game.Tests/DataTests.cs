@@ -144,9 +144,8 @@ namespace Game.Tests
                 var sent = new List<KeyValuePair<EventID, object>>();
                 foreach (EventID id in new[] { EventID.OnNoTokens, EventID.OnTokensAdd, EventID.OnCashsAdd })
                 {
-                    EventID key = id;
-                    TSingleton<EventSystem>.S.Register(key, (k, a) =>
-                        sent.Add(new KeyValuePair<EventID, object>(key, a != null && a.Length > 0 ? a[0] : null)));
+                    TSingleton<EventSystem>.S.Register(id, (k, a) =>
+                        sent.Add(new KeyValuePair<EventID, object>(id, a != null && a.Length > 0 ? a[0] : null)));
                 }
 
                 // A payment over the balance changes nothing and only tells of it.
