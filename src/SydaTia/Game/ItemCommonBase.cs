@@ -102,8 +102,7 @@ namespace SydaTia.Game
                     _SkeletonGraphic = m_RectTrsAnimItem.gameObject.AddComponent<SkeletonGraphic>();
                 }
 
-                object _Object = m_ResLoader.LoadSync(m_TDItemCommon.spinName);
-                _SkeletonGraphic.skeletonDataAsset = _Object as SkeletonDataAsset;
+                _SkeletonGraphic.skeletonDataAsset = m_ResLoader.LoadSync(m_TDItemCommon.spinName) as SkeletonDataAsset;
                 // The data asset is set before Initialize and Rebuild, so the skeleton is built
                 // from the newly loaded asset; overwrite rebuilds it on a reused component too.
                 _SkeletonGraphic.Initialize(true);
