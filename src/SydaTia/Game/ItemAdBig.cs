@@ -35,8 +35,7 @@ namespace SydaTia.Game
 
         private void HandelEvent(int enentid, object[] parm)
         {
-            EventID _EventID = (EventID)enentid;
-            switch (_EventID)
+            switch ((EventID)enentid)
             {
                 case EventID.OnHandleItemAdBigEvent:
                     // The payload is the item id sent from OnAdFinishedEvent, parsed back from its
@@ -54,7 +53,6 @@ namespace SydaTia.Game
         {
             // The click handler goes on the root Button; existing listeners are cleared so
             // repeated calls do not stack ad requests.
-            BtnNormal = null;
             BtnNormal = RectTrsSelf.GetComponent<Button>();
             if (BtnNormal != null)
             {
