@@ -111,13 +111,13 @@ namespace SydaTia.Game
             // when the popup callback runs.
             if (isShowSuccess && isRewardSuccess)
             {
-                CommonTipPop.CallBack rq = new CommonTipPop.CallBack(() =>
+                CommonTipPop.CallBack grantExtraScratch = new CommonTipPop.CallBack(() =>
                 {
                     EventSystem.S.Send(EventID.OnHandleItemAdBigEvent, m_TDItemScratch.id);
                 });
                 string _StrTitle = "Congratulation!";
                 string _StrDes = "You've got one more chance to scratch!";
-                UIMgr.S.OpenPanel(UIID.CommonPopPanel, UIMgr.S.FindPanel(UIID.GamingPanel), PopType.CommonTip, _StrTitle, _StrDes, rq);
+                UIMgr.S.OpenPanel(UIID.CommonPopPanel, UIMgr.S.FindPanel(UIID.GamingPanel), PopType.CommonTip, _StrTitle, _StrDes, grantExtraScratch);
             }
         }
     }
