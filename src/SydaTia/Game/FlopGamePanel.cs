@@ -188,8 +188,8 @@ namespace SydaTia.Game
             for (int i = 0; i < m_Cards.Count; i++)
             {
                 // A roll in [0, SumRate) is mapped to a reward by the table's rate weights.
-                int rank = TDFlopTable.CalcReward(RandomHelper.Range(0, TDFlopTable.SumRate()));
-                m_Cards[i].SetReward(rank);
+                int flopId = TDFlopTable.CalcReward(RandomHelper.Range(0, TDFlopTable.SumRate()));
+                m_Cards[i].SetReward(flopId);
                 // Columns sit at x = -230, 0, 230. Rows sit at y = -440, -120, 200 (for example, i
                 // = 4 gives (0, -120)).
                 m_Cards[i].transform.localPosition = new Vector3((i % 3 - 1) * 230, (i / 3 - 1) * 320 - 120, 0);
