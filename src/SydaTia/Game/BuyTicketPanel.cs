@@ -175,19 +175,19 @@ namespace SydaTia.Game
         {
             // The decrease button is greyed out at 1 or fewer tickets, so a purchase never drops
             // below one ticket through this button.
-            bool isAdd = curTicketSum <= 1;
-            m_ImgDeceaseTicket.sprite = TMonoSingleton<GameplayMgr>.S.ResLoader.FindSprite("RedeemSpritesData", isAdd ? "ui-redeem-bg": "ui-redeem-bottun");
-            m_ImgDeceaseTicket.color = isAdd ? m_ColorGray : m_ColorNature;
+            bool isDisabled = curTicketSum <= 1;
+            m_ImgDeceaseTicket.sprite = TMonoSingleton<GameplayMgr>.S.ResLoader.FindSprite("RedeemSpritesData", isDisabled ? "ui-redeem-bg": "ui-redeem-bottun");
+            m_ImgDeceaseTicket.color = isDisabled ? m_ColorGray : m_ColorNature;
             // Setting enabled on the Button component, not interactable, blocks clicks while the
             // sprite and colour show the disabled look.
-            m_BtnDeceaseTicket.enabled = !isAdd;
+            m_BtnDeceaseTicket.enabled = !isDisabled;
 
             // The increase button is greyed out when one more ticket would exceed the balance.
             // With 4500 tokens at ratio 1000, the limit is 4 tickets.
-            isAdd = (curTicketSum + 1) * m_BuyTicketRatio > DataClassHandler<GameData>.data.GetTokens();
-            m_ImgAddTicket.sprite = TMonoSingleton<GameplayMgr>.S.ResLoader.FindSprite("RedeemSpritesData", isAdd ? "ui-redeem-bg" : "ui-redeem-bottun");
-            m_ImgAddTicket.color = isAdd ? m_ColorGray : m_ColorNature;
-            m_BtnAddTicket.enabled = !isAdd;
+            isDisabled = (curTicketSum + 1) * m_BuyTicketRatio > DataClassHandler<GameData>.data.GetTokens();
+            m_ImgAddTicket.sprite = TMonoSingleton<GameplayMgr>.S.ResLoader.FindSprite("RedeemSpritesData", isDisabled ? "ui-redeem-bg" : "ui-redeem-bottun");
+            m_ImgAddTicket.color = isDisabled ? m_ColorGray : m_ColorNature;
+            m_BtnAddTicket.enabled = !isDisabled;
 
             // 兑换按钮
             m_BtnBuyTicket.interactable = curTicketSum == 0 ?  false : true;
