@@ -71,7 +71,7 @@ namespace SydaTia.Game
             {
                 // Index 1 is the Lotto tab under the enum order, so renaming or reordering buttons
                 // changes what is hidden here.
-                m_BtnBottoms[1].gameObject.SetActive(false);
+                m_BtnBottoms[(int)GamingShowType.Lotto].gameObject.SetActive(false);
             }
             
          
