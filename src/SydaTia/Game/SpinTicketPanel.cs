@@ -126,7 +126,7 @@ namespace SydaTia.Game
             {
                 m_CurrentStep++;
                 int tempNum = m_StrRewards[m_CurrentStep % m_StrRewards.Count];
-                m_TxtRewardNum.text = TDLanguageTable.Get($"{"Raffle_Spin_"}{tempNum}{"x"}");
+                m_TxtRewardNum.text = TDLanguageTable.Get($"Raffle_Spin_{tempNum}x");
                 // Each tick comes 0.05s sooner than the last, starting from 0.3s, with a 0.05s
                 // minimum, so the ticker speeds up.
                 m_SpinSingleTime -= 0.05f;
