@@ -116,9 +116,8 @@ public class TurntablePanel : UpgradeButtonHolderPanel
             {
                 res = item.ItemName;
                 angle = item.Angle;
-                int iD = item.Id;
                 m_IsPause = true;
-                Roll(iD, angle);
+                Roll(item.Id, angle);
                 break;
             }
             sum = sum - item.ItemRank;
@@ -133,8 +132,7 @@ public class TurntablePanel : UpgradeButtonHolderPanel
         if (m_IsPause)
         {
             m_IsPause = false;
-            int temp = 0;
-            temp = m_CyclesNum * 360 + angle;
+            int temp = m_CyclesNum * 360 + angle;
             // The rotation is relative. Subtracting the previous stop angle makes the wheel end at
             // the absolute item angle after m_CyclesNum full turns. For example, with last 90 and
             // target 200, it adds 3710.
