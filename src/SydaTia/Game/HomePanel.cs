@@ -166,8 +166,7 @@ namespace SydaTia.Game
             RegisterEvent(EventID.OnOverADShow, OnAdOverShow);
 
             DoCheck();
-            var times = RandomHelper.Range(45, 60);
-	        TMonoSingleton<Timer>.S.Post2Scale(DoShowBonus, times);
+	        TMonoSingleton<Timer>.S.Post2Scale(DoShowBonus, RandomHelper.Range(45, 60));
 
             // Packs are capped at 3. A new pack is only scheduled while fewer are held.
             if (DataClassHandler<GameInfo>.data.GetDiamondPack().Count < 3)
@@ -273,8 +272,7 @@ namespace SydaTia.Game
                 ShowBounsAnim();
             }
 
-            var times = RandomHelper.Range(30, 60);
-            TMonoSingleton<Timer>.S.Post2Scale(DoShowBonus, times);
+            TMonoSingleton<Timer>.S.Post2Scale(DoShowBonus, RandomHelper.Range(30, 60));
         }
 
         private void ShowBounsAnim()
