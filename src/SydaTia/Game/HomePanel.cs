@@ -352,10 +352,10 @@ namespace SydaTia.Game
         protected void Update()
         {
             long gold = DataClassHandler<GameInfo>.data.GetGoldCount();
-            var TempDiPack = DataClassHandler<GameInfo>.data.GetDiamondPack().Count;
-            if (TempDiPack != packCount)
+            var diamondPackCount = DataClassHandler<GameInfo>.data.GetDiamondPack().Count;
+            if (diamondPackCount != packCount)
             {
-                packCount = TempDiPack;
+                packCount = diamondPackCount;
                 // At 3 or more packs the count text becomes "满" instead of a number.
                 if (packCount >= 3)
                 {
@@ -413,13 +413,13 @@ namespace SydaTia.Game
             m_DiamondPlay.gameObject.SetActive(true);
             m_DiamondPlay.transform.localPosition = new Vector3(0,-500,-99);
             m_DiamondPlay.Play(m_DiamondRect,3.3f);
-            var temp = 0;
+            var diamonds = 0;
             var wasFull = DataClassHandler<GameInfo>.data.GetDiamondPack().Count >= 3;
             for (var i = 0; i < DataClassHandler<GameInfo>.data.GetDiamondPack().Count; i++)
             {
-                temp = temp + DataClassHandler<GameInfo>.data.GetDiamondPack()[i];
+                diamonds = diamonds + DataClassHandler<GameInfo>.data.GetDiamondPack()[i];
             }
-            DataClassHandler<GameInfo>.data.AddDiamondCount(temp);
+            DataClassHandler<GameInfo>.data.AddDiamondCount(diamonds);
             DataClassHandler<GameInfo>.data.CollectDiamondPack();
             if (wasFull)
             {
