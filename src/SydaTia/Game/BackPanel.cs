@@ -86,10 +86,9 @@ namespace SydaTia.Game
 
 		private void RunLabel(int v)
 		{
-			long goldGift = m_BackGetcount;
 			// Step v shows 0.025 * v of the total, so step 40 shows all of it; e.g. 8000 at v = 20
 			// shows 4000. The long cast drops the fraction.
-			m_GetCountLabel.text = "$" + BigIntHelper.Convert2CurrencyFormat( ((long)(goldGift * (0.025f * v))).ToString());
+			m_GetCountLabel.text = "$" + BigIntHelper.Convert2CurrencyFormat( ((long)(m_BackGetcount * (0.025f * v))).ToString());
 		}
 
 		private void UpdateUI()
