@@ -83,12 +83,12 @@ namespace SydaTia.Game
                         button.skillActionButtonBg0.sprite = button.holderPanel.FindSprite("btn_03");
                     }
                     break;
-                // While the skill runs, the label shows the remaining time, cut to int seconds.
+                // While the skill runs, the label shows the remaining time in whole seconds.
                 // Background index 1 marks the active state.
                 case SkillHandler.SkillState.ActivedTimeAndNoAd:
                     {
                         button.skillTimeLabel.enabled = true;
-                        button.skillTimeLabel.text = DateFormatHelper.FormatMaxUnitTimeOutTwo((int)skillHandler.timerLeftSecond);
+                        button.skillTimeLabel.text = DateFormatHelper.FormatMaxUnitTimeOutTwo(skillHandler.timerLeftSecond);
                         button.adSwitchState.text = TDLanguageTable.Get("ui_disabled");
                         // Only skill id 1 shows a multiplier. "X 2" while active and "X 1" while
                         // prepared, though the badge itself stays disabled.
@@ -107,7 +107,7 @@ namespace SydaTia.Game
                 case SkillHandler.SkillState.ActivedTimeAndPrepared:
                     {
                         button.skillTimeLabel.enabled = true;
-                        button.skillTimeLabel.text = DateFormatHelper.FormatMaxUnitTimeOutTwo((int)skillHandler.timerLeftSecond);
+                        button.skillTimeLabel.text = DateFormatHelper.FormatMaxUnitTimeOutTwo(skillHandler.timerLeftSecond);
                         button.adIcon.enabled = true;
                         button.skillActionButton.enabled = true;
                         button.adSwitchState.text = TDLanguageTable.Get("ui_upgrade");
