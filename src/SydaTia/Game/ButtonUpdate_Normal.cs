@@ -66,8 +66,8 @@ namespace SydaTia.Game
                 // manager's current info. One more condition must also hold: the percent roll
                 // succeeds, or continuousCount is at least 2 for a non-Clicker item.
                 if ((RandomHelper.Range(0, 100) < ReturnProbaility(handler)
-                    && (object)handler.info == (object)TSingleton<UpgradeHandlerMgr>.S.info)
-                    || ((object)handler.info == (object)TSingleton<UpgradeHandlerMgr>.S.info
+                    && handler.info == TSingleton<UpgradeHandlerMgr>.S.info)
+                    || (handler.info == TSingleton<UpgradeHandlerMgr>.S.info
                     && TSingleton<UpgradeHandlerMgr>.S.continuousCount >= 2
                     && handler.data.id != (int)HandlerClassDefine.Clicker))
                 {
