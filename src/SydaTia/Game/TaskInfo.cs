@@ -60,12 +60,12 @@ namespace SydaTia.Game
 			if (task.needNew==0 && currentTaskIndex < task.questGoal.Split('/').Length - 1)
 			{
 				currentTaskIndex++;
-				SetTaskState(1);
+				SetTaskState(UNACTIVED);
 				SetDataDirty();
 			}
 			else
 			{
-				SetTaskState(2);
+				SetTaskState(FINISH);
 			}
 
 
@@ -161,14 +161,14 @@ namespace SydaTia.Game
 		{
 			if (currentTaskProcess >= GetTaskGoal())
 			{
-				if (taskState != 2)
+				if (taskState != FINISH)
 				{
-					SetTaskState(0);
+					SetTaskState(ACTIVED);
 				}
 			}
 			else
 			{
-				SetTaskState(1);
+				SetTaskState(UNACTIVED);
 			}
 		}
 
