@@ -62,8 +62,7 @@ namespace SydaTia.Game
             switch (DataClassHandler<GameInfo>.data.GetCurrentSkinIndex())
             {
                 case 1:
-                    var stonestate = RandomHelper.Range(0, m_StonePools.Length);
-                    stoneObj = m_StonePools[stonestate].Allocate(); ;
+                    stoneObj = m_StonePools[RandomHelper.Range(0, m_StonePools.Length)].Allocate();
                     break;
                 case 2:
                     stoneObj = m_SkinState4Pools.Allocate();
