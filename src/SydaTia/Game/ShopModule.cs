@@ -19,7 +19,7 @@ namespace SydaTia.Game
                     // Purchase service methods are looked up on this class by name.
                     m_ShopServiceType = Type.GetType("SydaTia.Game.ShopModule");
                 }
-                return m_ShopServiceType; ;
+                return m_ShopServiceType;
             }
 
         }
