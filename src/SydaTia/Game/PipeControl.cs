@@ -92,7 +92,7 @@ namespace SydaTia.Game
             int count = 20;
             for (int i = 0; i < count; i++)
             {
-                var newObj = GameObject.Instantiate(prefabAsset, m_PipeRoot) as GameObject;
+                var newObj = GameObject.Instantiate(prefabAsset, m_PipeRoot);
                 Pipe pipe = newObj.GetComponent<Pipe>();
                 if (pipe == null)
                 {
