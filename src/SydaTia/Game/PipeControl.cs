@@ -25,7 +25,7 @@ namespace SydaTia.Game
         /// Interval scale shared by every PipeControl: 0.5 halves the delay between drops, 1 keeps
         /// it.
         /// </summary>
-        private static float count = 1f;
+        private static float s_DelayScale = 1f;
 
         /// <summary>
         /// The new scale applies only when OnAllocateSpeedUpdate next reposts the timer.
@@ -34,11 +34,11 @@ namespace SydaTia.Game
         {
             if (supermode)
             {
-                count = 0.5f;
+                s_DelayScale = 0.5f;
             }
             else
             {
-                count = 1f;
+                s_DelayScale = 1f;
             }
         }
 
@@ -65,7 +65,7 @@ namespace SydaTia.Game
         private void OnAllocateSpeedUpdate()
         {
             // Interval = upgrade value × scale; e.g. 2 × 0.5 gives 1.
-            float value = m_SpeedHandelr.effectValue * count;
+            float value = m_SpeedHandelr.effectValue * s_DelayScale;
             // Cancel before reposting so only one allocation timer is ever live.
             if (m_CancledID != -1)
             {
@@ -87,8 +87,7 @@ namespace SydaTia.Game
         {
             ResLoader loader = ResLoader.Allocate();
             var prefabAsset = loader.LoadSync("Pipe") as GameObject;
-            // This local count shadows the static delay scale; all 20 pipes are built whatever
-            // PipeCount says.
+            // All 20 pipes are built whatever PipeCount says.
             int count = 20;
             for (int i = 0; i < count; i++)
             {
