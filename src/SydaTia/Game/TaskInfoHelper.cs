@@ -8,14 +8,14 @@ namespace SydaTia.Game
 		/// <summary>
 		/// Keyed by task id; a duplicate taskKey in the saved list throws on Add.
 		/// </summary>
-		private Dictionary<int, TaskInfo> m_UpgradeHandlerMap;
+		private Dictionary<int, TaskInfo> m_TaskInfoMap;
 		public TaskInfoHelper(List<TaskInfo> infoList)
 		{
 			m_TaskInfoList = infoList;
-			m_UpgradeHandlerMap = new Dictionary<int, TaskInfo>();
+			m_TaskInfoMap = new Dictionary<int, TaskInfo>();
 			for (int i = 0; i < m_TaskInfoList.Count; ++i)
 			{
-				m_UpgradeHandlerMap.Add(m_TaskInfoList[i].taskKey, m_TaskInfoList[i]);
+				m_TaskInfoMap.Add(m_TaskInfoList[i].taskKey, m_TaskInfoList[i]);
 			}
 		}
 
@@ -32,11 +32,11 @@ namespace SydaTia.Game
 				
 				var data = table[i];
 
-				if (!m_UpgradeHandlerMap.ContainsKey(data.id))
+				if (!m_TaskInfoMap.ContainsKey(data.id))
 				{
 					TaskInfo info = new TaskInfo(data.id);
 					m_TaskInfoList.Add(info);
-					m_UpgradeHandlerMap.Add(data.id, info);
+					m_TaskInfoMap.Add(data.id, info);
 					dirty = true;
 				}
 			}
@@ -47,7 +47,7 @@ namespace SydaTia.Game
 		public TaskInfo GetTaskInfo(int id)
 		{
 			// Throws KeyNotFoundException for an id that is not in the map.
-			return m_UpgradeHandlerMap[id];
+			return m_TaskInfoMap[id];
 		}
 	}
 }
