@@ -29,11 +29,11 @@ namespace SydaTia.Game
         /// </summary>
         public override void StartSimulate()
         {
-            UpgradeHandler handler = DataClassHandler<GameInfo>.data.GetHandlerByKey("ToothCount");
-            handler.On_ValueUpdateEvent += OnGearCountUpdate;
+            UpgradeHandler toothCountHandler = DataClassHandler<GameInfo>.data.GetHandlerByKey("ToothCount");
+            toothCountHandler.On_ValueUpdateEvent += OnGearCountUpdate;
 
-            UpgradeHandler handler2 = DataClassHandler<GameInfo>.data.GetHandlerByKey("RotateSpeed");
-            handler2.On_ValueUpdateEvent += OnGearSpeedUpdate;
+            UpgradeHandler rotateSpeedHandler = DataClassHandler<GameInfo>.data.GetHandlerByKey("RotateSpeed");
+            rotateSpeedHandler.On_ValueUpdateEvent += OnGearSpeedUpdate;
 
             // The global multiplier and the RotateSpeed upgrade both end in the same per-gear
             // refresh.
