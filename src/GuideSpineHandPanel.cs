@@ -58,8 +58,7 @@ public class GuideSpineHandPanel : AbstractPanel
         {
             m_Hand.position = pos;
 
-            Vector3 localPosition = m_Hand.localPosition;
-            localPosition = localPosition + m_OffsetPos;           
+            Vector3 localPosition = m_Hand.localPosition + m_OffsetPos;
             m_Hand.localPosition = localPosition;
 
             // Killing first keeps a previous loop from stacking with the new one.
