@@ -28,7 +28,7 @@ namespace SydaTia.Game
         {
             m_ActionButton.onClick.AddListener(OnActionButtonClick);
 
-            m_GoldCount.text = "1000";
+            m_GoldCount.text = m_GoldCountNum.ToString();
             m_UnitLabel.text = 5 + TDLanguageTable.Get("UI_UNIT_STONEPRODUCTION");
             m_PriceLabel.text = "150";
         }
