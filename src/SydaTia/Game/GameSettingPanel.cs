@@ -44,7 +44,7 @@ namespace SydaTia.Game
             m_BtnLeftUp.onClick.AddListener(() =>
             {
                 AudioMgr.S.PlaySound(SoundButton.defaultClickSound);
-                CloseSelfLottoNumberPanel();
+                CloseSelfSettingPanel();
             });
 
             m_BtnMusicLeftUp.onClick.AddListener(() =>
@@ -87,7 +87,7 @@ namespace SydaTia.Game
            
         }
 
-        private void CloseSelfLottoNumberPanel()
+        private void CloseSelfSettingPanel()
         {
             CloseSelfPanel();
         }
