@@ -111,8 +111,8 @@ public class TurntablePanel : UpgradeButtonHolderPanel
         float sum = 100f;
         foreach (WrapItem item in allItems)
         {
-            float randomIndex = Random.Range(0, sum);
-            if (randomIndex <= item.ItemRank)
+            float roll = Random.Range(0, sum);
+            if (roll <= item.ItemRank)
             {
                 res = item.ItemName;
                 angle = item.Angle;
